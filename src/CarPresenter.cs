@@ -28,6 +28,35 @@ public class CarPresenter : MonoBehaviour {
 	public GameObject txtRaceModeContainer;
 
 	internal void onWindowYesNoFree_Free (MessageBoxType msgType) {
+		UICanvasYesNoFree.Singleton.hideYesNoFree ();
+		MyAdsLib.showRewardVideo (adHandlerFree);
+	}
+
+	/// <summary>
+	/// A finished video pays for the previewed change: it is saved as tryBuySelectedColor and
+	/// tryBuyCurrentItem save it, without coins. Any other result leaves it unpaid.
+	/// </summary>
+	void adHandlerFree (MyAdResult r) {
+		if (r == MyAdResult.Failed) {
+			UICanvasYesNoFree.Singleton.showMenuInfoBox (WindowYesNoFreeSource.Garage, "Ad not available right now, please try again later.");
+		}
+		if (r != MyAdResult.Finished) {
+			return;
+		}
+		if (!bBuyingColor) {
+			// only the plate text is offered for an ad besides colours
+			PlayerCars.savePlayerCarPlates (curPlayerCar, carRenderer.platesText);
+		} else if (state == MenuState.Colors) {
+			PlayerCars.savePlayerCarColor (curPlayerCar, carRenderer.bodyMat.color);
+		} else if (state == MenuState.Spoilers) {
+			PlayerCars.savePlayerCarSpoilerColor (curPlayerCar, carRenderer.spoilerMat.color);
+		} else if (state == MenuState.Windows) {
+			PlayerCars.savePlayerCarWindowsColor (curPlayerCar, carRenderer.windowsMat.color);
+		} else if (state == MenuState.Plates) {
+			PlayerCars.savePlayerCarPlateColor (curPlayerCar, carRenderer.platesMat.color);
+		} else if (state == MenuState.Vinyls) {
+			PlayerCars.savePlayerCarVinylColor (curPlayerCar, carRenderer.vinylMat.color);
+		}
 	}
 
 	internal void onDailyRewardsClosed(){

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
 
-public enum MyAdResult { Finished, Skipped, Failed };
-
 public class MyAdsConfig {
     public static string adsID = "YOUR_GAME_ID";
 }

@@ -38,7 +38,33 @@ public class NewIconRenderer : MonoBehaviour
 
     yield return null;
 
-    yield return null;
+    // The screen is read once the frame has been drawn.
+    yield return new WaitForEndOfFrame();
+
+    int width = Screen.width;
+    int height = Screen.height;
+    screenShot = new Texture2D(width, height);
+    screenShot.ReadPixels(new Rect(0, 0, width, height), 0, 0);
+    screenShot.Apply();
+
+    if (bTransparency) {
+      // Pixels close to the camera's background colour become clear.
+      stat_backgroundPixels = 0;
+      Color[] pixels = screenShot.GetPixels();
+      for (int i = 0; i < pixels.Length; i++) {
+        if (ColorDistance(pixels[i], targetBackgroundColor) < 0.1f) {
+          pixels[i] = Color.clear;
+          stat_backgroundPixels++;
+        }
+      }
+      screenShot.SetPixels(pixels);
+      screenShot.Apply();
+    }
+
+    string filename = ScreenShotName(width, height, "icon");
+    System.IO.Directory.CreateDirectory("screenshots");
+    System.IO.File.WriteAllBytes(filename, screenShot.EncodeToPNG());
+    Debug.Log(string.Format("Took screenshot to: {0}", filename));
   }
 
   /// <summary>

@@ -72,6 +72,7 @@ public class TrafficManager : MonoBehaviour
 
 	void Start()
 	{
+		generateNodes();
 	}
 
 	/// <summary>

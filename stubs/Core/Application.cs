@@ -1,0 +1,21 @@
+// Stand-in for the Unity engine: Application.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Application
+	{
+		static string path;
+
+		/// <summary>By default a folder under the user's local application data; the host may point it elsewhere.</summary>
+		public static string persistentDataPath
+		{
+			get { return path ?? (path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CarGame")); }
+			internal set { path = value; }
+		}
+
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+	}
+}

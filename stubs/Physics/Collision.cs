@@ -1,0 +1,103 @@
+// Stand-in for the Unity engine: collision data, Physics settings and the once-a-fixed-step trigger check.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct ContactPoint
+	{
+		public ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
+		{
+			this.point = point;
+			this.normal = normal;
+			this.thisCollider = thisCollider;
+			this.otherCollider = otherCollider;
+		}
+
+		public Vector3 point { get; }
+		public Vector3 normal { get; }
+		public Collider thisCollider { get; }
+		public Collider otherCollider { get; }
+	}
+
+	/// <summary>
+	/// What OnCollisionEnter gets; the host makes it (collider is the other one, may be none).
+	/// </summary>
+	public class Collision
+	{
+		public Collision(Vector3 relativeVelocity, ContactPoint[] contacts, Collider collider)
+		{
+			this.relativeVelocity = relativeVelocity;
+			this.contacts = contacts;
+			this.collider = collider;
+		}
+
+		public Vector3 relativeVelocity { get; }
+		public ContactPoint[] contacts { get; }
+		public Collider collider { get; }
+		public int contactCount { get { return contacts.Length; } }
+		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+
+		public ContactPoint GetContact(int index) { return contacts[index]; }
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+	}
+
+	/// <summary>
+	/// Once a fixed step: a trigger collider whose volume holds the position of a non-trigger collider on
+	/// a Rigidbody gets OnTriggerEnter, and so does the other side (its object and its Rigidbody's);
+	/// OnTriggerExit when it leaves. Pairs with a destroyed collider end silently.
+	/// </summary>
+	internal static class PhysicsStandIn
+	{
+		static HashSet<(Collider, Collider)> pairs = new HashSet<(Collider, Collider)>();
+
+		internal static void FixedStep()
+		{
+			List<Collider> triggers = new List<Collider>(), bodies = new List<Collider>();
+			foreach (GameObject g in EngineHost.SceneObjects())
+			{
+				if (!g.activeInHierarchy)
+					continue;
+				foreach (Collider c in g.GetComponents<Collider>())
+				{
+					if (!c.enabled)
+						continue;
+					if (c.isTrigger)
+						triggers.Add(c);
+					else if (!(c is WheelCollider) && c.attachedRigidbody != null)
+						bodies.Add(c);
+				}
+			}
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> entered = new List<(Collider, Collider)>(), left = new List<(Collider, Collider)>();
+			foreach (Collider t in triggers)
+				foreach (Collider b in bodies)
+					if (t.attachedRigidbody != b.attachedRigidbody && t.holds(b.transform.position) && now.Add((t, b)) && !pairs.Contains((t, b)))
+						entered.Add((t, b));
+			foreach ((Collider, Collider) p in pairs)
+				if (!now.Contains(p))
+					left.Add(p);
+			pairs = now;
+			foreach ((Collider t, Collider b) in left)
+				send("OnTriggerExit", t, b);
+			foreach ((Collider t, Collider b) in entered)
+				send("OnTriggerEnter", t, b);
+		}
+
+		static void send(string message, Collider trigger, Collider other)
+		{
+			if (trigger == null || other == null)
+				return;
+			trigger.gameObject.SendMessage(message, other);
+			other.gameObject.SendMessage(message, trigger);
+			Rigidbody rb = other.attachedRigidbody;
+			if (rb != null && rb.gameObject != other.gameObject)
+				rb.gameObject.SendMessage(message, trigger);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine: Camera and Light (hold their settings, draw nothing).
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0.019607844f);
+		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000f;
+
+		// The first enabled camera on an active object tagged "MainCamera".
+		public static Camera main
+		{
+			get {
+				foreach (Camera c in FindObjectsOfType<Camera>())
+					if (c.enabled && c.gameObject.tag == "MainCamera") return c;
+				return null;
+			}
+		}
+
+		public void Render() { }
+	}
+
+	public class Light : Behaviour
+	{
+		public Color color = Color.white;
+		public float intensity = 1f;
+	}
+}

@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// City's traffic (example/Scenes/TrafficContent.cs): node 0 is the crossing, 1 the corner
+/// (49, 49), 2 the west plain end, 3 the end of the one-way south lane. Roads are numbered in
+/// content order: 0 north out, 1 north back, 2 east in, 3 east back, 4 west in, 5 west out,
+/// 6 south out.
+/// </summary>
+public class TrafficTests
+{
+	static TrafficNode node(int i) { return TrafficManager.Singleton.nodes[i]; }
+	static TrafficRoad road(int i) { return TrafficManager.Singleton.roads[i]; }
+	static TestCarExt car(int i) { return TestHost.find("TrafficCar" + i).GetComponent<TestCarExt>(); }
+
+	[Fact]
+	public void Network_merges_road_ends_into_centred_sorted_snapped_nodes_with_triggers()
+	{
+		using TestHost host = new TestHost("City");
+		string o = host.run("inspect TrafficNode0");
+		Assert.Contains("TrafficNode0 at (-0.29, 0.00, 0.43)", o);
+		Assert.Contains("roads = [Road2, Road0, Road1, Road5, Road4, Road6, Road3] (7)", o);
+		Assert.Equal(4, TrafficManager.Singleton.nodes.Count);
+		Assert.Equal(new Vector3(49, 0, 49), node(1).pos);
+		Assert.Equal(new Vector3(-50, 0, 0), node(2).pos);
+		Assert.Same(node(3), road(6).nodeB);
+		// "North out" was drawn 1 off its corner with "East in": both ends meet half way.
+		Assert.Equal(new Vector3(2, 0, 2.5f), road(0).a);
+		Assert.Equal(new Vector3(2, 0, 2.5f), road(2).b);
+		for (int i = 1; i < node(0).roads.Count; i++)
+			Assert.True(node(0).roads[i - 1].tmpSortVal <= node(0).roads[i].tmpSortVal);
+		// One trigger before the node on each road that leads into it.
+		int[] incoming = { 3, 2, 1, 1 };
+		for (int i = 0; i < 4; i++)
+		{
+			TrafficTrigger[] t = node(i).GetComponentsInChildren<TrafficTrigger>();
+			Assert.Equal(incoming[i], t.Length);
+			Assert.All(t, x => Assert.True(x.owner == node(i) && x.GetComponent<Collider>().isTrigger));
+		}
+	}
+
+	[Fact]
+	public void Network_turns_round_a_lane_drawn_against_the_traffic()
+	{
+		using TestHost host = new TestHost("City");
+		EngineHost.RegisterScene("TrafficFlip", () =>
+		{
+			TrafficManager tm = new GameObject("TrafficManager").AddComponent<TrafficManager>();
+			tm.pfb_arrow = SceneKit.prefab(GameObject.CreatePrimitive(PrimitiveType.Cube));
+			// Two lanes of a street along x, both drawn eastwards: the north one must run west.
+			lane(new Vector3(0, 0, -2), new Vector3(60, 0, -2));
+			lane(new Vector3(0, 0, 2), new Vector3(60, 0, 2));
+		});
+		SceneManager.LoadScene("TrafficFlip");
+		EngineHost.Frames(2);
+		Assert.Equal(new Vector3(0, 0, -2), road(0).a);
+		Assert.Equal(new Vector3(60, 0, 2), road(1).a);
+		Assert.Equal(Vector3.left, road(1).aDir);
+		Assert.Same(road(0).nodeB, road(1).nodeA);
+		Assert.Same(road(0).nodeA, road(1).nodeB);
+	}
+
+	static void lane(Vector3 from, Vector3 to)
+	{
+		GameObject g = new GameObject("Lane");
+		g.AddComponent<Polyline>().points = new List<Vector3> { from, to };
+		g.AddComponent<TrafficRoad>();
+	}
+
+	[Fact]
+	public void FindPath_routes_along_the_roads_directions()
+	{
+		using TestHost host = new TestHost("City");
+		// From the west lane into the crossing to the lane back from the corner.
+		TrafficPath p = TrafficManager.Singleton.findPath(new Vector3(-30, 0, -3), new Vector3(30, 0, 53));
+		Assert.Equal(new[] { road(4), road(0) }, p.elems.ConvertAll(e => e.tr));
+		Assert.Equal(new[] { 0, -1 }, p.elems.ConvertAll(e => e.startEdge));
+		Assert.Equal(new[] { 2, 2 }, p.elems.ConvertAll(e => e.endEdge));
+		Assert.Equal(new[] { node(2), node(0), node(3) }, TrafficManager.Singleton.search(node(2).pos, node(3).pos));
+	}
+
+	[Fact]
+	public void FindPath_gives_null_where_no_route_goes()
+	{
+		using TestHost host = new TestHost("City");
+		TrafficManager tm = TrafficManager.Singleton;
+		// No road leaves the end of the one-way south lane.
+		Assert.Null(tm.search(node(3), node(0)));
+		Assert.Null(tm.findPath(new Vector3(-2, 0, -30), new Vector3(-30, 0, -2)));
+		// Farther than the square root of 1000 from every road.
+		Assert.Null(tm.findPath(new Vector3(0, 0, 200), new Vector3(-30, 0, -2)));
+	}
+
+	[Fact]
+	public void Cars_drive_turn_and_are_listed_by_the_junction_while_inside_its_trigger()
+	{
+		using TestHost host = new TestHost("City");
+		car(1).setPrefferedTurn(TurnType.Straight);
+		car(2).setPrefferedTurn(TurnType.Right);
+		Assert.Contains("currentCars = [TrafficCar2] (1)", host.run("frames 90", "inspect TrafficNode0"));
+		Assert.Contains("currentCars = [TrafficCar1] (1)", host.run("frames 50", "inspect TrafficNode0"));
+		Assert.Contains("currentCars = [] (0)", host.run("frames 30", "inspect TrafficNode0"));
+		Assert.Same(road(3), car(1).curRoad);
+		Assert.Same(road(5), car(2).curRoad);
+		Assert.Equal(Vector3.right, car(1).transform.forward);
+		// A second car is listed only when it comes on the first one's road.
+		node(0).onCarEntered(car(1));
+		node(0).onCarEntered(car(2));
+		Assert.Equal(new[] { car(1) }, node(0).currentCars);
+	}
+
+	[Fact]
+	public void Cars_take_another_turn_when_the_preferred_one_is_missing_and_stop_at_a_plain_end()
+	{
+		using TestHost host = new TestHost("City");
+		car(1).setPrefferedTurn(TurnType.Straight);
+		car(2).setPrefferedTurn(TurnType.Right);
+		host.run("frames 140");
+		// The corner offers only a left turn; the west end none.
+		car(1).setPrefferedTurn(TurnType.Straight);
+		host.run("wait 10");
+		Assert.Same(road(1), car(1).curRoad);
+		Assert.Same(road(5), car(2).curRoad);
+		Assert.Equal(new Vector3(-50, 0, 2), car(2).transform.position);
+	}
+
+	[Fact]
+	public void Turns_are_named_for_the_junction_ahead()
+	{
+		using TestHost host = new TestHost("City");
+		string o = host.run("inspect TrafficCar1");
+		Assert.Contains("turns = [Left, Straight, Right] (3)", o);
+		Assert.Contains("turnsAhead = Futher transitions: left (T), straight (Y), right (U)", o);
+		Assert.Contains("turnsAhead = Futher transitions: right (U)", host.run("frames 170", "inspect TrafficCar1"));
+		// Backwards the car approaches the west plain end.
+		Assert.Empty(car(1).getAvailableTurnsForCurrentRoad(-1));
+		Assert.Equal("none", car(1).getStringTurns(-1));
+	}
+}
