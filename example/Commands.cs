@@ -232,7 +232,7 @@ public static class Commands
 	static void inspect(string name)
 	{
 		GameObject g = find(name);
-		Console.WriteLine(g.name + (g.activeInHierarchy ? "" : " (inactive)") + " at " + g.transform.position);
+		Console.WriteLine(g.name + (g.activeInHierarchy ? "" : " (inactive)") + (g.isStatic ? " (static)" : "") + " at " + g.transform.position);
 		foreach (Component c in g.GetComponents<Component>())
 		{
 			Console.WriteLine("  " + c.GetType().Name);

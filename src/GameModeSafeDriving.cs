@@ -6,8 +6,7 @@ public class GameModeSafeDriving : GameModeBase {
 
 	public void Awake() {
 		base.Awake ();
-
-    }
+	}
 	// Use this for initialization
 	public void Start () {
 		base.Start ();

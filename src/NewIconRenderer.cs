@@ -38,8 +38,7 @@ public class NewIconRenderer : MonoBehaviour
 
     yield return null;
 
-    // The screen is read once the frame has been drawn.
-    yield return new WaitForEndOfFrame();
+    yield return null;
 
     int width = Screen.width;
     int height = Screen.height;
@@ -64,7 +63,6 @@ public class NewIconRenderer : MonoBehaviour
     string filename = ScreenShotName(width, height, "icon");
     System.IO.Directory.CreateDirectory("screenshots");
     System.IO.File.WriteAllBytes(filename, screenShot.EncodeToPNG());
-    Debug.Log(string.Format("Took screenshot to: {0}", filename));
   }
 
   /// <summary>

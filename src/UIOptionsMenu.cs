@@ -4,10 +4,11 @@ public class UIOptionsMenu : MonoBehaviour
 {
     public UIOptionsItem pfbItem;
 
-    void Start()
+    void Awake()
     {
-        // As in UIPauseMenu, the hidden template is only the clone source and the items follow
-        // it in call order.
+        // Filled on waking, so the items have started by the time the menu can be used. As in
+        // UIPauseMenu, the hidden template is only the clone source and the items follow it in
+        // call order.
         pfbItem.gameObject.SetActive(false);
         // Option indices are the stored values: Quality's are the engine's quality levels.
         addItem("Quality", OptionsItemType.Quality, QualitySettings.names);

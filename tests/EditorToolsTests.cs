@@ -73,7 +73,7 @@ public class EditorToolsTests
 			using (TestHost host = new TestHost("Harbour"))
 			{
 				NewIconRenderer nir = on<NewIconRenderer>("IconRenderer");
-				host.run("inspector IconRenderer RenderIcon");
+				host.run("inspector IconRenderer RenderIcon", "frames 1");
 				string file = Assert.Single(Directory.GetFiles("screenshots"));
 				Assert.Matches(@"^screen_icon_1280x720_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.png$", Path.GetFileName(file));
 				Assert.Equal(1280 * 720, nir.stat_backgroundPixels);
@@ -82,7 +82,7 @@ public class EditorToolsTests
 				// Without transparency the camera's background stays.
 				nir.bTransparency = false;
 				File.Delete(file);
-				host.run("inspector IconRenderer RenderIcon");
+				host.run("inspector IconRenderer RenderIcon", "frames 1");
 				Assert.False(allClear(Assert.Single(Directory.GetFiles("screenshots")), 1280, 720));
 			}
 		}

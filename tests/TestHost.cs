@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -38,20 +41,29 @@ public class TestHost : IDisposable
 		Commands.start(scene);
 	}
 
+	static Dictionary<FieldInfo, object> initialStatics;
+
+	/// <summary>
+	/// Puts every static field of the game back to the value it had when the program started;
+	/// a list starts empty again.
+	/// </summary>
 	static void resetGameStatics()
 	{
-		foreach (Type t in typeof(CarPresenter).Assembly.GetTypes())
+		if (initialStatics == null)
 		{
-			if (t.IsGenericTypeDefinition)
-				continue;
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			initialStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type t in typeof(CarPresenter).Assembly.GetTypes())
 			{
-				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				if (t.IsGenericTypeDefinition)
+					continue;
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly)
+						initialStatics[f] = f.GetValue(null);
 			}
-			if (t.TypeInitializer != null)
-				t.TypeInitializer.Invoke(null, null);
 		}
+		foreach (KeyValuePair<FieldInfo, object> e in initialStatics)
+			e.Key.SetValue(null, e.Value is IList && !(e.Value is Array) ? Activator.CreateInstance(e.Value.GetType()) : e.Value);
 	}
 
 	/// <summary>

@@ -94,13 +94,13 @@ public static class DrivingScenes
 	}
 
 	/// <summary>
-	/// Spawn points: OldCity at the origin, SmallParking and RailwayStation. Targets 100, 250 and
-	/// 600 m from the origin. Water 2 below the streets.
+	/// Spawn points: OldCity, SmallParking and RailwayStation. Targets about 110, 230 and 590 m from
+	/// OldCity. Water 2 below the streets.
 	/// </summary>
 	static void city()
 	{
 		level(-2f);
-		spawn(SpawnLocation.OldCity, new Vector3(0f, 0f, 0f));
+		spawn(SpawnLocation.OldCity, new Vector3(20f, 0f, -10f));
 		spawn(SpawnLocation.SmallParking, new Vector3(40f, 0f, 10f));
 		spawn(SpawnLocation.RailwayStation, new Vector3(-60f, 0f, 80f));
 		marker("TargetNear", new Vector3(0f, 0f, 100f));
@@ -110,12 +110,12 @@ public static class DrivingScenes
 	}
 
 	/// <summary>
-	/// Spawn points: Beach at the origin and BigParking. Targets 150, 300 and about 540 m away.
+	/// Spawn points: Beach and BigParking. Targets about 120, 330 and 500 m from BigParking.
 	/// </summary>
 	static void harbour()
 	{
 		level(-1f);
-		spawn(SpawnLocation.Beach, new Vector3(0f, 0f, 0f));
+		spawn(SpawnLocation.Beach, new Vector3(-20f, 0f, 5f));
 		spawn(SpawnLocation.BigParking, new Vector3(30f, 0f, 30f));
 		marker("TargetPier", new Vector3(0f, 0f, 150f));
 		marker("TargetWarehouse", new Vector3(-300f, 0f, 0f));
@@ -184,7 +184,11 @@ public static class DrivingScenes
 		SceneKit.primitive(PrimitiveType.Cube, "Body", car.transform, new Vector3(0f, 0.8f, 0f)).transform.localScale = new Vector3(1.8f, 1f, 4f);
 		string[] tires = { "Tire_Front_Left", "Tire_Front_Right", "Tire_Rear_Left", "Tire_Rear_Right" };
 		for (int i = 0; i < 4; i++)
-			SceneKit.primitive(PrimitiveType.Cylinder, tires[i], car.transform, new Vector3(i % 2 == 0 ? -0.8f : 0.8f, 0.4f, i < 2 ? 1.3f : -1.3f));
+		{
+			GameObject tire = SceneKit.primitive(PrimitiveType.Cylinder, tires[i], car.transform, new Vector3(i % 2 == 0 ? -0.8f : 0.8f, 0.4f, i < 2 ? 1.3f : -1.3f));
+			tire.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+			tire.transform.localScale = new Vector3(0.8f, 0.15f, 0.8f);
+		}
 		return car.AddComponent<AutoCar>();
 	}
 

@@ -13,7 +13,7 @@ public static class EditorToolsContent
 	{
 		Vector3 at = new Vector3(-200, 0, -200);
 
-		// The model: a wall square of two triangles, each its own submesh and material.
+		// The model: a square of two triangles, each its own submesh and material.
 		GameObject model = obj("ShedModel", null, at);
 		model.AddComponent<MeshFilter>().sharedMesh = shedMesh(new[] { 0, 1, 2 }, new[] { 0, 2, 3 });
 		model.AddComponent<MeshRenderer>().sharedMaterials = new[] { material("ShedWall", Color.red), material("ShedRoof", Color.grey) };
@@ -35,7 +35,7 @@ public static class EditorToolsContent
 		tree.AddComponent<MeshRenderer>();
 		tree.AddComponent<MeshCollider>();
 		tree.AddComponent<BoxCollider>();
-		tree.AddComponent<Rigidbody>().isKinematic = true;
+		tree.AddComponent<Rigidbody>();
 		tree.AddComponent<PropBreakForce>();
 		props.AddComponent<SetEverythingToStaticExceptBreakables>();
 

@@ -12,6 +12,7 @@ public static class TrafficContent
 {
 	public static void addTraffic()
 	{
+		// First: its Start builds the network that the cars' Start looks for.
 		TrafficManager tm = obj("TrafficManager").AddComponent<TrafficManager>();
 		tm.pfb_arrow = prefab(primitive(PrimitiveType.Cube, "Arrow", null, Vector3.zero));
 		tm.matTranspGreen = material("TranspGreen", new Color(0, 1, 0, 0.5f));
