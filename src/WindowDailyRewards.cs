@@ -198,7 +198,7 @@ public class WindowDailyRewards : MonoBehaviour
 
         // Hours come from TotalHours, so they can exceed 23. For example, 1 day 2 h 3 min 4 s
         // shows "26:03:04".
-        string res = string.Format("{0}:{1}:{2}", Mathf.FloorToInt((float)ts.TotalHours), displaymins, displayseconds);
+        string res = string.Format("{0}:{1}:{2}", (int)ts.TotalHours, displaymins, displayseconds);
 
         txtNextReward.text = "Next reward in: " + res;
     }

@@ -161,8 +161,7 @@ public class MenuTests
 			h.run("click Day 1");
 			string s = h.show();
 			Assert.Contains("Money: 100C", s);
-			// Just after the claim, (float)TotalHours may round 23.99999 up to 24.
-			Assert.Matches("Next reward: Next reward in: 2[34]:59:5", s);
+			Assert.Matches("Next reward: Next reward in: 23:59:5", s);
 			Assert.DoesNotContain("Coins: 100C", s);
 			Assert.Equal(1, PlayerPrefs.GetInt("NextRewardID"));
 
