@@ -49,7 +49,7 @@ public class DrivingTests
 		host.start("City");
 		Assert.Equal(new Vector3(20, 0, -10), car.transform.position);
 		Assert.IsType<GameModeFreeRoam>(GameModeBase.Singleton);
-		Assert.Equal(1, Object.FindObjectsOfType<CarPresenter>().Length);
+		Assert.Single(Object.FindObjectsOfType<CarPresenter>());
 	}
 
 	[Fact]
@@ -200,22 +200,16 @@ public class DrivingTests
 		host.run("click Resume");
 		Assert.False(UICanvasInGame.bPaused);
 
+		// TestHost puts the ads service back to Failed for the next test.
 		Advertisement.SetResultForTest(ShowResult.Finished);
-		try
-		{
-			Assert.Contains("Message: Do you want to restart the drive?", host.run("click Pause", "click Restart", "show"));
-			float adTime = MyAdsLib.LastAdTime;
-			Assert.True(adTime >= 0);
-			// No closes the dialog only; within AdInterval no second ad is tried.
-			host.run("click No");
-			Assert.True(TestHost.find("PauseMenu").activeSelf);
-			host.run("wait 1", "click Restart");
-			Assert.Equal(adTime, MyAdsLib.LastAdTime);
-		}
-		finally
-		{
-			Advertisement.SetResultForTest(ShowResult.Failed);
-		}
+		Assert.Contains("Message: Do you want to restart the drive?", host.run("click Pause", "click Restart", "show"));
+		float adTime = MyAdsLib.LastAdTime;
+		Assert.True(adTime >= 0);
+		// No closes the dialog only; within AdInterval no second ad is tried.
+		host.run("click No");
+		Assert.True(TestHost.find("PauseMenu").activeSelf);
+		host.run("wait 1", "click Restart");
+		Assert.Equal(adTime, MyAdsLib.LastAdTime);
 		CarBridge first = car;
 		string o = host.run("click Yes", "frames 40", "show");
 		Assert.True(first == null);
