@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// A target marker with a trigger SphereCollider. A body that enters it is passed to
@@ -12,12 +11,6 @@ public class TriggerWaypoint : MonoBehaviour {
 	public DelegateTriggerWaypointEnter onTriggerEnterHandler;
 
 	/// <summary>
-	/// How many colliders of each body are inside. A car made of several colliders is passed on
-	/// once, with the first of them, and again only after all have left.
-	/// </summary>
-	Dictionary<Rigidbody, int> inside = new Dictionary<Rigidbody, int> ();
-
-	/// <summary>
 	/// The radius is in the object's own space, so a scaled prefab reaches further.
 	/// </summary>
 	internal void setRadius (float r) {
@@ -25,15 +18,8 @@ public class TriggerWaypoint : MonoBehaviour {
 	}
 
 	void OnTriggerEnter (Collider other) {
-		int n;
-		inside.TryGetValue (other.attachedRigidbody, out n);
-		inside [other.attachedRigidbody] = n + 1;
-		if (n == 0 && onTriggerEnterHandler != null) {
+		if (onTriggerEnterHandler != null) {
 			onTriggerEnterHandler (this, other);
 		}
-	}
-
-	void OnTriggerExit (Collider other) {
-		inside [other.attachedRigidbody]--;
 	}
 }

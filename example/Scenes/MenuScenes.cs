@@ -44,12 +44,12 @@ public static class MenuScenes
 
 		p.cars = new CarRenderer[] { car("Roadster", 3000, 1.6f), car("Pickup", 8000, 2.2f) };
 		p.wheels = new GameObject[] {
-			prefab(primitive(PrimitiveType.Cylinder, "Wheels Classic", null, Vector3.zero, material("Rim", Color.gray))),
-			prefab(primitive(PrimitiveType.Cylinder, "Wheels Sport", null, Vector3.zero, material("Rim", Color.white)))
+			prefab(drawnOnly(primitive(PrimitiveType.Cylinder, "Wheels Classic", null, Vector3.zero, material("Rim", Color.gray)))),
+			prefab(drawnOnly(primitive(PrimitiveType.Cylinder, "Wheels Sport", null, Vector3.zero, material("Rim", Color.white))))
 		};
 		p.spoilers = new GameObject[] {
-			prefab(primitive(PrimitiveType.Cube, "Spoiler Low", null, Vector3.zero, material("Spoiler", Color.white))),
-			prefab(primitive(PrimitiveType.Cube, "Spoiler Wing", null, Vector3.zero, material("Spoiler", Color.black)))
+			prefab(drawnOnly(primitive(PrimitiveType.Cube, "Spoiler Low", null, Vector3.zero, material("Spoiler", Color.white)))),
+			prefab(drawnOnly(primitive(PrimitiveType.Cube, "Spoiler Wing", null, Vector3.zero, material("Spoiler", Color.black))))
 		};
 		p.vinyls = new Material[] { material("Vinyl Stripes", Color.white), material("Vinyl Flames", Color.yellow) };
 
@@ -137,8 +137,18 @@ public static class MenuScenes
 		primitive(PrimitiveType.Cube, "Windows", g.transform, new Vector3(0, 1f, -0.2f), material("CarWindow", Color.black)).transform.localScale = new Vector3(1.2f, 0.4f, length);
 		primitive(PrimitiveType.Quad, "License plate", g.transform, new Vector3(0, 0.4f, -length), material("CarPlate", Color.white));
 		primitive(PrimitiveType.Cube, "Back lights", g.transform, new Vector3(0, 0.6f, -length), material("BackLights", Color.red)).transform.localScale = new Vector3(1.3f, 0.1f, 0.05f);
-		prefab(g);
+		prefab(drawnOnly(g));
 		return cr;
+	}
+
+	/// <summary>
+	/// Car parts are drawn only: the car's collider is the one on the simulated car they join.
+	/// </summary>
+	static GameObject drawnOnly(GameObject g)
+	{
+		foreach (Collider c in g.GetComponentsInChildren<Collider>())
+			Object.DestroyImmediate(c);
+		return g;
 	}
 
 	/// <summary>
