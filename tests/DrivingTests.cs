@@ -30,7 +30,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Play_puts_the_bought_car_at_the_levels_spawn_point_and_runs_the_chosen_mode()
+	public void PlayPutsTheBoughtCarAtTheLevelsSpawnPointAndRunsTheChosenMode()
 	{
 		using TestHost host = new TestHost();
 		host.run("key F7", "click Shop", "click Buy", "click Yes", "click Back");
@@ -53,7 +53,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Pedals_drive_the_wheels_and_the_buttons_switch_camera_lights_and_hydraulics()
+	public void PedalsDriveTheWheelsAndTheButtonsSwitchCameraLightsAndHydraulics()
 	{
 		using TestHost host = new TestHost("City");
 		CarController cc = car.cc;
@@ -103,7 +103,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Free_roam_welcomes_without_target_or_countdown()
+	public void FreeRoamWelcomesWithoutTargetOrCountdown()
 	{
 		using TestHost host = new TestHost("City");
 		string o = host.run("wait 5", "show");
@@ -115,7 +115,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Package_delivery_pays_at_the_target_sets_the_next_and_fails_when_time_runs_out()
+	public void PackageDeliveryPaysAtTheTargetSetsTheNextAndFailsWhenTimeRunsOut()
 	{
 		using TestHost host = new TestHost();
 		play(host, 0, 1);
@@ -142,7 +142,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Safe_driving_fails_on_a_collision_and_pays_once_at_the_target()
+	public void SafeDrivingFailsOnACollisionAndPaysOnceAtTheTarget()
 	{
 		using TestHost host = new TestHost();
 		play(host, 0, 2);
@@ -169,7 +169,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Collisions_dent_the_body_only_above_min_velocity_and_with_damage_simulation_on()
+	public void CollisionsDentTheBodyOnlyAboveMinVelocityAndWithDamageSimulationOn()
 	{
 		using TestHost host = new TestHost("City");
 		Vector3[] v0 = bodyVertices();
@@ -190,7 +190,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Pause_menu_resumes_restarts_goes_to_menu_and_opens_bonus_and_options()
+	public void PauseMenuResumesRestartsGoesToMenuAndOpensBonusAndOptions()
 	{
 		using TestHost host = new TestHost();
 		play(host, 0, 0);
@@ -225,7 +225,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Water_takes_its_level_from_the_source_switches_surfaces_and_swallows_the_car()
+	public void WaterTakesItsLevelFromTheSourceSwitchesSurfacesAndSwallowsTheCar()
 	{
 		using TestHost host = new TestHost("City");
 		Assert.Equal(-2f, WaterManager.getWaterLevel());
@@ -246,7 +246,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Test_scenes_turn_keys_into_torque_and_steering_and_follow_the_path_in_a_loop()
+	public void TestScenesTurnKeysIntoTorqueAndSteeringAndFollowThePathInALoop()
 	{
 		using TestHost host = new TestHost("TestAutoCar");
 		WheelCollider front = wheel("Tire_Front_Left_holder"), rear = wheel("Tire_Rear_Right_holder");
@@ -281,7 +281,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Level_props_switch_off_editor_parts_and_hang_the_breakable_prop()
+	public void LevelPropsSwitchOffEditorPartsAndHangTheBreakableProp()
 	{
 		using TestHost host = new TestHost("City");
 		Assert.False(TestHost.find("Road").GetComponent<GSDRoad>().enabled);

@@ -29,7 +29,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Shop_arrowsWrap_buyingNeedsThePrice()
+	public void ShopArrowsWrapBuyingNeedsThePrice()
 	{
 		using (TestHost h = new TestHost())
 		{
@@ -49,7 +49,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void GarageColors_previewThenYesChargesAndSaves_NoRestores()
+	public void GarageColorsPreviewThenYesChargesAndSavesNoRestores()
 	{
 		using (TestHost h = roadsterOwner())
 		{
@@ -70,7 +70,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void GarageParts_unownedShowPriceAndLock_lockBuysAndSaves_plateTextCosts50()
+	public void GaragePartsUnownedShowPriceAndLockLockBuysAndSavesPlateTextCosts50()
 	{
 		using (TestHost h = roadsterOwner())
 		{
@@ -100,7 +100,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Progress_keptOverARestart_F12ResetsWith15000()
+	public void ProgressKeptOverARestartF12ResetsWith15000()
 	{
 		using (TestHost h = roadsterOwner())
 		{
@@ -124,7 +124,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Drive_tracksWrapOverInGameLevels_thenModes_PlayLoadsTheLevel()
+	public void DriveTracksWrapOverInGameLevelsThenModesPlayLoadsTheLevel()
 	{
 		using (TestHost h = new TestHost())
 		{
@@ -152,7 +152,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void DailyRewards_firstTaken_nextIn24Hours_lockedOneSaysSo_CloseBackToMain()
+	public void DailyRewardsFirstTakenNextIn24HoursLockedOneSaysSoCloseBackToMain()
 	{
 		using (TestHost h = new TestHost())
 		{
@@ -174,7 +174,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Options_storeEachChoice_showTheStoredOnesAgain()
+	public void OptionsStoreEachChoiceShowTheStoredOnesAgain()
 	{
 		using (TestHost h = new TestHost())
 		{
@@ -194,7 +194,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void CoinBonus_failedAdSaysSo_finishedAdds100()
+	public void CoinBonusFailedAdSaysSoFinishedAdds100()
 	{
 		using (TestHost h = new TestHost())
 		{
@@ -216,7 +216,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void F2F3SwitchShaders_distanceShowsMetresThenKm()
+	public void F2F3SwitchShadersDistanceShowsMetresThenKm()
 	{
 		using (TestHost h = new TestHost())
 		{
@@ -237,7 +237,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void WatchAd_finishedSavesTheChangeFree_failedSaysSo_skippedLeavesItUnpaid()
+	public void WatchAdFinishedSavesTheChangeFreeFailedSaysSoSkippedLeavesItUnpaid()
 	{
 		using (TestHost h = roadsterOwner())
 		{
@@ -266,7 +266,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TimeScale_pauseMenuStopsTime_menuAfterAPausedLevelRunsNormally()
+	public void TimeScalePauseMenuStopsTimeMenuAfterAPausedLevelRunsNormally()
 	{
 		using (TestHost h = new TestHost("City"))
 		{

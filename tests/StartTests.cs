@@ -3,7 +3,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void startOpensTheMainMenuWithCoinsAndTravelledDistance()
+	public void StartOpensTheMainMenuWithCoinsAndTravelledDistance()
 	{
 		using (TestHost host = new TestHost())
 		{

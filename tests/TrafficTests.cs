@@ -16,7 +16,7 @@ public class TrafficTests
 	static TestCarExt car(int i) { return TestHost.find("TrafficCar" + i).GetComponent<TestCarExt>(); }
 
 	[Fact]
-	public void Network_merges_road_ends_into_centred_sorted_snapped_nodes_with_triggers()
+	public void NetworkMergesRoadEndsIntoCentredSortedSnappedNodesWithTriggers()
 	{
 		using TestHost host = new TestHost("City");
 		string o = host.run("inspect TrafficNode0");
@@ -41,7 +41,7 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void Network_turns_round_a_lane_drawn_against_the_traffic()
+	public void NetworkTurnsRoundALaneDrawnAgainstTheTraffic()
 	{
 		using TestHost host = new TestHost("City");
 		EngineHost.RegisterScene("TrafficFlip", () =>
@@ -69,7 +69,7 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void FindPath_routes_along_the_roads_directions()
+	public void FindPathRoutesAlongTheRoadsDirections()
 	{
 		using TestHost host = new TestHost("City");
 		// From the west lane into the crossing to the lane back from the corner.
@@ -81,7 +81,7 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void FindPath_gives_null_where_no_route_goes()
+	public void FindPathGivesNullWhereNoRouteGoes()
 	{
 		using TestHost host = new TestHost("City");
 		TrafficManager tm = TrafficManager.Singleton;
@@ -92,7 +92,7 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void Cars_drive_turn_and_are_listed_by_the_junction_while_inside_its_trigger()
+	public void CarsDriveTurnAndAreListedByTheJunctionWhileInsideItsTrigger()
 	{
 		using TestHost host = new TestHost("City");
 		car(1).setPrefferedTurn(TurnType.Straight);
@@ -109,7 +109,7 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void Cars_take_another_turn_when_the_preferred_one_is_missing_and_stop_at_a_plain_end()
+	public void CarsTakeAnotherTurnWhenThePreferredOneIsMissingAndStopAtAPlainEnd()
 	{
 		using TestHost host = new TestHost("City");
 		car(1).setPrefferedTurn(TurnType.Straight);
@@ -124,7 +124,7 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void Turns_are_named_for_the_junction_ahead()
+	public void TurnsAreNamedForTheJunctionAhead()
 	{
 		using TestHost host = new TestHost("City");
 		string o = host.run("inspect TrafficCar1");
