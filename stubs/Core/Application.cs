@@ -14,8 +14,5 @@ namespace UnityEngine
 			get { return path ?? (path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CarGame")); }
 			internal set { path = value; }
 		}
-
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 	}
 }

@@ -9,15 +9,7 @@ namespace UnityEngine
 		internal System.Collections.IEnumerator routine;
 		internal object wait;
 		internal int frame;
-		internal float until;
 		internal bool done;
-	}
-
-	/// <summary>Waits in scaled time.</summary>
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }

@@ -158,8 +158,6 @@ namespace UnityEngine
 			}
 			co.wait = co.routine.Current;
 			co.frame = Time.frameCount;
-			if (co.wait is WaitForSeconds w)
-				co.until = Time.time + w.seconds;
 		}
 
 		static void stopDeadCoroutines()
@@ -182,8 +180,6 @@ namespace UnityEngine
 					ready = w.GetType() == phase;
 				else if (phase != typeof(Coroutine))
 					ready = false;
-				else if (w is WaitForSeconds)
-					ready = Time.frameCount > co.frame && Time.time >= co.until;
 				else if (w is Coroutine inner)
 					ready = inner.done;
 				else
@@ -206,9 +202,7 @@ namespace UnityEngine
 		internal static void frame()
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = Time.step;
 			Time.deltaTime = Time.step * Time.timeScale;
-			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += Time.step;
 
 			runLoads();
@@ -278,7 +272,7 @@ namespace UnityEngine
 			Input.down.Clear();
 			Input.mousePosition = Vector3.zero;
 			Time.timeScale = 1f;
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
+			Time.deltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
 		}
 	}

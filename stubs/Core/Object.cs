@@ -14,7 +14,6 @@ namespace UnityEngine
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// A destroyed object compares equal to null, as in Unity.

@@ -46,7 +46,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { set(key, value); }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { prefs.Remove(key); Save(); }
-		public static void DeleteAll() { prefs.Clear(); Save(); }
 
 		public static void Save()
 		{

@@ -7,9 +7,7 @@ namespace UnityEngine
 
 		/// <summary>The step times timeScale; the fixed step inside FixedUpdate.</summary>
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = step;
-		public static float time { get; internal set; }
+		public static float fixedDeltaTime { get; } = step;
 		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }

@@ -6,10 +6,7 @@ namespace UnityEngine.EventSystems
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
-	public class EventSystem : MonoBehaviour
-	{
-		public static EventSystem current { get; set; }
-	}
+	public class EventSystem : MonoBehaviour { }
 
 	public class BaseEventData
 	{
@@ -21,6 +18,5 @@ namespace UnityEngine.EventSystems
 		public Vector2 position { get; set; }
 
 		public PointerEventData() : base(null) { }
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		// Both bounds inclusive. RandomRange: the old names, which src still calls.
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 		public static int RandomRange(int min, int max) { return Range(min, max); }
-		public static float RandomRange(float min, float max) { return Range(min, max); }
 
 		public static float value { get { return (float)(rng.Next(0, 0x1000001) / (double)0x1000000); } }
 		public static Vector3 onUnitSphere
@@ -27,6 +26,5 @@ namespace UnityEngine
 				return new Vector3(r * Mathf.Cos(t), r * Mathf.Sin(t), z);
 			}
 		}
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
 	}
 }

@@ -138,7 +138,6 @@ namespace UnityEngine
 				}
 				return m_Mesh;
 			}
-			set { m_Mesh = value; }
 		}
 
 		public override Bounds bounds { get { Mesh m = sharedMesh; return m != null ? worldBox(m.bounds.center, m.bounds.size) : base.bounds; } }
@@ -168,8 +167,6 @@ namespace UnityEngine
 		public float steerAngle;
 		float speedThreshold;
 		int stepsBelowThreshold, stepsAboveThreshold;
-
-		public bool isGrounded { get { return true; } }
 
 		/// <summary>
 		/// The wheel's forward direction: the object's, turned by steerAngle about its up axis.

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: collision data, Physics settings and the once-a-fixed-step trigger check.
+// Stand-in for the Unity engine: collision data and the once-a-fixed-step trigger check.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -34,17 +34,6 @@ namespace UnityEngine
 		public Vector3 relativeVelocity { get; }
 		public ContactPoint[] contacts { get; }
 		public Collider collider { get; }
-		public int contactCount { get { return contacts.Length; } }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-
-		public ContactPoint GetContact(int index) { return contacts[index]; }
-	}
-
-	public static class Physics
-	{
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 	}
 
 	/// <summary>

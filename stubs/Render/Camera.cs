@@ -4,9 +4,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0.019607844f);
-		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 
 		// The first enabled camera on an active object tagged "MainCamera".
 		public static Camera main
@@ -17,13 +14,7 @@ namespace UnityEngine
 				return null;
 			}
 		}
-
-		public void Render() { }
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f;
-	}
+	public class Light : Behaviour { }
 }

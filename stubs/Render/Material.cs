@@ -9,12 +9,6 @@ namespace UnityEngine
 		Dictionary<string, object> props = new Dictionary<string, object>();
 
 		public Material(Shader shader) { name = ""; sh = shader; }
-		public Material(Material source)
-		{
-			name = source.name;
-			sh = source.sh;
-			props = new Dictionary<string, object>(source.props);
-		}
 
 		public Shader shader { get { return sh; } set { sh = value; } }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -25,9 +19,6 @@ namespace UnityEngine
 		public Color GetColor(string name) { return props.TryGetValue(name, out object v) && v is Color c ? c : Color.white; }
 		public void SetTexture(string name, Texture value) { props[name] = value; }
 		public Texture GetTexture(string name) { return props.TryGetValue(name, out object v) ? v as Texture : null; }
-		public void SetFloat(string name, float value) { props[name] = value; }
-		public float GetFloat(string name) { return props.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public bool HasProperty(string name) { return name == "_Color" || name == "_MainTex" || props.ContainsKey(name); }
 
 		protected override void OnCloned() { props = new Dictionary<string, object>(props); }
 	}

@@ -7,8 +7,6 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		Vector3[] verts = new Vector3[0];
-		Vector3[] norms = new Vector3[0];
-		Vector2[] uvs = new Vector2[0];
 		List<int[]> subs = new List<int[]> { new int[0] };
 		Bounds box;
 
@@ -16,10 +14,7 @@ namespace UnityEngine
 
 		// Arrays go in and out as copies, as Unity's do.
 		public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
-		public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = (Vector3[])value.Clone(); } }
-		public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = (Vector2[])value.Clone(); } }
-		public int vertexCount { get { return verts.Length; } }
-		public Bounds bounds { get { return box; } set { box = value; } }
+		public Bounds bounds { get { return box; } }
 
 		public int subMeshCount
 		{
@@ -37,24 +32,8 @@ namespace UnityEngine
 		public int[] GetTriangles(int submesh) { return (int[])subs[submesh].Clone(); }
 		public void SetTriangles(int[] tris, int submesh) { subs[submesh] = (int[])tris.Clone(); }
 
-		public void Clear()
-		{
-			verts = new Vector3[0]; norms = new Vector3[0]; uvs = new Vector2[0];
-			subs = new List<int[]> { new int[0] }; box = new Bounds();
-		}
-
-		// Face normals (area weighted) summed per vertex, then normalized.
-		public void RecalculateNormals()
-		{
-			var n = new Vector3[verts.Length];
-			foreach (var t in subs)
-				for (int i = 0; i + 2 < t.Length; i += 3) {
-					Vector3 f = Vector3.Cross(verts[t[i + 1]] - verts[t[i]], verts[t[i + 2]] - verts[t[i]]);
-					n[t[i]] += f; n[t[i + 1]] += f; n[t[i + 2]] += f;
-				}
-			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-			norms = n;
-		}
+		// Normals serve only the drawing, which the stand-in does not do.
+		public void RecalculateNormals() { }
 		public void RecalculateBounds()
 		{
 			if (verts.Length == 0) { box = new Bounds(); return; }
@@ -64,7 +43,7 @@ namespace UnityEngine
 
 		protected override void OnCloned()
 		{
-			verts = (Vector3[])verts.Clone(); norms = (Vector3[])norms.Clone(); uvs = (Vector2[])uvs.Clone();
+			verts = (Vector3[])verts.Clone();
 			subs = subs.ConvertAll(s => (int[])s.Clone());
 		}
 	}

@@ -18,7 +18,6 @@ namespace UnityEngine
 				}
 				return m_Mesh;
 			}
-			set { m_Mesh = own = value; }
 		}
 	}
 }

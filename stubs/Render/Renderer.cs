@@ -5,12 +5,9 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material[] m_Materials = new Material[0];
 		// Materials this renderer made for itself (or was given through material/materials).
 		readonly List<Material> own = new List<Material>();
-
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
 		public Material sharedMaterial
 		{
@@ -42,24 +39,6 @@ namespace UnityEngine
 		{
 			get { return m_Materials.Length > 0 ? instanceOf(0) : null; }
 			set { sharedMaterial = value; own.Add(value); }
-		}
-		public Material[] materials
-		{
-			get { for (int i = 0; i < m_Materials.Length; i++) instanceOf(i); return sharedMaterials; }
-			set { sharedMaterials = value; own.AddRange(value); }
-		}
-
-		// World-space box around the mesh of this object's MeshFilter.
-		public Bounds bounds
-		{
-			get {
-				MeshFilter mf = GetComponent<MeshFilter>();
-				if (mf == null || mf.sharedMesh == null) return new Bounds(transform.position, Vector3.zero);
-				Bounds b = mf.sharedMesh.bounds, w = new Bounds(transform.TransformPoint(b.min), Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					w.Encapsulate(transform.TransformPoint(new Vector3((i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z)));
-				return w;
-			}
 		}
 	}
 

@@ -27,12 +27,10 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
-		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 
 		[SerializeField] string m_Text = "";
 		public Text textComponent;
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
-		public SubmitEvent onEndEdit = new SubmitEvent();
 
 		/// <summary>
 		/// Setting a different text shows it in textComponent and raises onValueChanged.
@@ -59,9 +57,6 @@ namespace UnityEngine.UI
 		public class OptionData
 		{
 			public string text;
-			public Sprite image;
-
-			public OptionData() { }
 			public OptionData(string text) { this.text = text; }
 		}
 
