@@ -55,6 +55,8 @@ public class MyAdsLib : MonoBehaviour {
     
     public static void showNormalAd () {
 
+        adHandler = null;
+
         bShowingAd = true;
                 
         // Pauses scaled time; genericAdCallback restores it to 1, not to any earlier value.
@@ -124,7 +126,7 @@ public class MyAdsLib : MonoBehaviour {
     /// </param>
     public static void showRewardVideo(AdResultHandler vHandler)
     {
-        // Replaces any earlier handler and stays set afterwards, so later normal ads also report
+        // Replaces any earlier handler; showNormalAd clears it, so later normal ads do not report
         // to it.
         adHandler = vHandler;
 

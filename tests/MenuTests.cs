@@ -216,6 +216,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void NormalAdAfterARewardVideoPaysNothingAndCallsNoHandler()
+	{
+		using (TestHost h = new TestHost())
+		{
+			h.run("click Special bonus", "click Yes", "click Ok", "click Drive", "click Play", "click Play", "frames 40");
+			Advertisement.SetResultForTest(ShowResult.Finished);
+			string s = h.run("click Pause", "click Options", "show");
+			Assert.True(MyAdsLib.LastAdTime >= 0);
+			Assert.Equal(0, PlayerCars.getMoney());
+			Assert.DoesNotContain("Message:", s);
+		}
+	}
+
+	[Fact]
 	public void F2F3SwitchShadersDistanceShowsMetresThenKm()
 	{
 		using (TestHost h = new TestHost())
