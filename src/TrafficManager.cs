@@ -19,6 +19,7 @@ public class TrafficManager : MonoBehaviour
 	void Awake()
 	{
 		Singleton = this;
+		generateNodes();
 	}
 
 	/// <summary>
@@ -72,7 +73,6 @@ public class TrafficManager : MonoBehaviour
 
 	void Start()
 	{
-		generateNodes();
 	}
 
 	/// <summary>

@@ -124,6 +124,15 @@ public class TrafficTests
 	}
 
 	[Fact]
+	public void TurnKeyChoosesTheTurnTakenAtTheNodeAhead()
+	{
+		using TestHost host = new TestHost("City");
+		car(1).setPrefferedTurn(TurnType.Straight);
+		host.run("key U", "frames 200");
+		Assert.Same(road(6), car(1).curRoad);
+	}
+
+	[Fact]
 	public void TurnsAreNamedForTheJunctionAhead()
 	{
 		using TestHost host = new TestHost("City");

@@ -12,7 +12,8 @@ public static class TrafficContent
 {
 	public static void addTraffic()
 	{
-		// First: its Start builds the network that the cars' Start looks for.
+		car("TrafficCar1", new Vector3(-40, 0, -2), Vector3.right);
+		car("TrafficCar2", new Vector3(-2, 0, 30), Vector3.back);
 		TrafficManager tm = obj("TrafficManager").AddComponent<TrafficManager>();
 		tm.pfb_arrow = prefab(primitive(PrimitiveType.Cube, "Arrow", null, Vector3.zero));
 		tm.matTranspGreen = material("TranspGreen", new Color(0, 1, 0, 0.5f));
@@ -26,9 +27,6 @@ public static class TrafficContent
 		road("West in", -50, -2, -26, -2, -2, -2);
 		road("West out", -2, 2, -26, 2, -50, 2);
 		road("South out", -2, -2, -2, -26, -2, -50);
-
-		car("TrafficCar1", new Vector3(-40, 0, -2), Vector3.right);
-		car("TrafficCar2", new Vector3(-2, 0, 30), Vector3.back);
 	}
 
 	/// <summary>
