@@ -265,6 +265,9 @@ public static class Commands
 
 	static string format(object v)
 	{
+		// A mesh shows its bounds, so that a dent can be seen.
+		if (v is Mesh m)
+			return m != null ? m.name + " (" + m.bounds + ")" : "null";
 		if (v is UnityEngine.Object o)
 			return o != null ? o.name : "null";
 		if (v is IList list)

@@ -13,9 +13,14 @@ public class VehicleDamage : MonoBehaviour {
 
 	VehicleConfig config;
 	Vector3[][] originalMeshes;
+	Vector3[][] originalColliders;
+	Quaternion[] originalNodes;
+	float[] nodeRotations;
 
 	/// <summary>
-	/// Keeps each body mesh's undamaged vertices, which bound how far a vertex can be pushed.
+	/// Keeps each body and collider mesh's undamaged vertices, which bound how far a vertex can be
+	/// pushed, and each node's rotation, which bounds how far it can be turned. Each collider gets
+	/// its own copy of its mesh to dent.
 	/// </summary>
 	public void onMyEnable () {
 		config = GetComponent<VehicleConfig> ();
@@ -23,11 +28,22 @@ public class VehicleDamage : MonoBehaviour {
 		for (int i = 0; i < meshes.Length; i++) {
 			originalMeshes [i] = meshes [i].mesh.vertices;
 		}
+		originalColliders = new Vector3[colliders.Length][];
+		for (int i = 0; i < colliders.Length; i++) {
+			colliders [i].sharedMesh = Instantiate (colliders [i].sharedMesh);
+			originalColliders [i] = colliders [i].sharedMesh.vertices;
+		}
+		originalNodes = new Quaternion[nodes.Length];
+		nodeRotations = new float[nodes.Length];
+		for (int i = 0; i < nodes.Length; i++) {
+			originalNodes [i] = nodes [i].localRotation;
+		}
 	}
 
 	/// <summary>
-	/// Slower hits than minVelocity do nothing. Faster ones dent the meshes around each contact
-	/// (only while the DamageSimulation option is on) and are always reported to the car.
+	/// Slower hits than minVelocity do nothing. Faster ones dent the meshes and turn the nodes
+	/// around each contact (only while the DamageSimulation option is on) and are always reported
+	/// to the car.
 	/// </summary>
 	void OnCollisionEnter (Collision collision) {
 		Vector3 v = collision.relativeVelocity;
@@ -42,6 +58,19 @@ public class VehicleDamage : MonoBehaviour {
 				for (int i = 0; i < meshes.Length; i++) {
 					MyMeshDeformer.DeformMesh (meshes [i].mesh, originalMeshes [i], meshes [i].transform,
 						config.damageRadius, config.maxDisplacement, config.maxVertexFracture, cp.point, contactVelocity);
+				}
+				for (int i = 0; i < colliders.Length; i++) {
+					Mesh m = colliders [i].sharedMesh;
+					MyMeshDeformer.DeformMesh (m, originalColliders [i], colliders [i].transform,
+						config.damageRadius, config.maxDisplacement, config.maxVertexFracture, cp.point, contactVelocity);
+					// A MeshCollider takes its changed mesh only when it is set again.
+					colliders [i].sharedMesh = m;
+				}
+				for (int i = 0; i < nodes.Length; i++) {
+					if (Vector3.Distance (nodes [i].position, cp.point) > config.nodeDamageRadius)
+						continue;
+					nodeRotations [i] = Mathf.Min (nodeRotations [i] + config.nodeRotationRate, config.maxNodeRotation);
+					nodes [i].localRotation = originalNodes [i] * Quaternion.Euler (0, nodeRotations [i], 0);
 				}
 			}
 		}

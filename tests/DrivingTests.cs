@@ -13,6 +13,7 @@ public class DrivingTests
 	static CarBridge car { get { return CarBridge.singleton; } }
 	static WheelCollider wheel(string name) { return TestHost.find(name).GetComponent<WheelCollider>(); }
 	static Vector3[] bodyVertices() { return car.cr.transform.Find("Body").GetComponent<MeshFilter>().mesh.vertices; }
+	static Vector3[] colliderVertices() { return car.cr.transform.Find("Body").GetComponent<MeshCollider>().sharedMesh.vertices; }
 
 	/// <summary>
 	/// From the main menu: Drive, track (nextTracks times Right), Next, mode (nextModes times
@@ -126,7 +127,8 @@ public class DrivingTests
 		Assert.True(TestHost.find("Arrow").activeSelf);
 
 		float before = GameModeBase.Singleton.timeLeft;
-		// The whole car (all its colliders) lands in the target at once: paid once.
+		// The whole car (its box, body, wheels and lights, each with a collider) lands in the
+		// target at once: paid once.
 		o = host.run("move PlayerCar 0 0 -600", "frames 2", "show");
 		Assert.Contains("Good job! Your reward: 10C.", o);
 		Assert.Equal(10, PlayerCars.getMoney());
@@ -172,15 +174,27 @@ public class DrivingTests
 	public void CollisionsDentTheBodyOnlyAboveMinVelocityAndWithDamageSimulationOn()
 	{
 		using TestHost host = new TestHost("City");
-		Vector3[] v0 = bodyVertices();
+		Vector3[] v0 = bodyVertices(), c0 = colliderVertices();
 		host.run("collide PlayerCar 0 0 -0.9");
 		Assert.Equal(v0, bodyVertices());
 		host.run("collide PlayerCar 0 0 -10");
 		Vector3[] v1 = bodyVertices();
 		Assert.NotEqual(v0, v1);
+		Assert.NotEqual(c0, colliderVertices());
 		// No vertex further than maxDisplacement (0.25) from where it was.
 		for (int i = 0; i < v0.Length; i++)
 			Assert.InRange(Vector3.Distance(v0[i], v1[i]), 0f, 0.2501f);
+
+		// A hit at a wheel turns it by nodeRotationRate (10) up to maxNodeRotation (14); the
+		// wheel beside it is beyond nodeDamageRadius.
+		Transform fr = wheel("WheelFrontRight").transform, fl = wheel("WheelFrontLeft").transform;
+		Collision atWheel = new Collision(new Vector3(0, 0, -10), new[] { new ContactPoint(fr.position, Vector3.zero, null, null) }, null);
+		car.gameObject.SendMessage("OnCollisionEnter", atWheel);
+		Assert.Equal(Quaternion.Euler(0, 10, 0), fr.localRotation);
+		for (int i = 0; i < 3; i++)
+			car.gameObject.SendMessage("OnCollisionEnter", atWheel);
+		Assert.Equal(Quaternion.Euler(0, 14, 0), fr.localRotation);
+		Assert.Equal(Quaternion.identity, fl.localRotation);
 
 		Settings.setSettingsInt("DamageSimulation", 0);
 		host.start("City");

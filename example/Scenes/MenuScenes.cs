@@ -44,12 +44,12 @@ public static class MenuScenes
 
 		p.cars = new CarRenderer[] { car("Roadster", 3000, 1.6f), car("Pickup", 8000, 2.2f) };
 		p.wheels = new GameObject[] {
-			prefab(drawnOnly(primitive(PrimitiveType.Cylinder, "Wheels Classic", null, Vector3.zero, material("Rim", Color.gray)))),
-			prefab(drawnOnly(primitive(PrimitiveType.Cylinder, "Wheels Sport", null, Vector3.zero, material("Rim", Color.white))))
+			prefab(primitive(PrimitiveType.Cylinder, "Wheels Classic", null, Vector3.zero, material("Rim", Color.gray))),
+			prefab(primitive(PrimitiveType.Cylinder, "Wheels Sport", null, Vector3.zero, material("Rim", Color.white)))
 		};
 		p.spoilers = new GameObject[] {
-			prefab(drawnOnly(primitive(PrimitiveType.Cube, "Spoiler Low", null, Vector3.zero, material("Spoiler", Color.white)))),
-			prefab(drawnOnly(primitive(PrimitiveType.Cube, "Spoiler Wing", null, Vector3.zero, material("Spoiler", Color.black))))
+			prefab(primitive(PrimitiveType.Cube, "Spoiler Low", null, Vector3.zero, material("Spoiler", Color.white))),
+			prefab(primitive(PrimitiveType.Cube, "Spoiler Wing", null, Vector3.zero, material("Spoiler", Color.black)))
 		};
 		p.vinyls = new Material[] { material("Vinyl Stripes", Color.white), material("Vinyl Flames", Color.yellow) };
 
@@ -133,22 +133,16 @@ public static class MenuScenes
 		CarRenderer cr = g.AddComponent<CarRenderer>();
 		cr.carName = name;
 		cr.carPrice = price;
-		primitive(PrimitiveType.Cube, "Body", g.transform, new Vector3(0, 0.5f, 0), material("CarBody", Color.white)).transform.localScale = new Vector3(1.4f, 0.6f, 2 * length);
+		GameObject body = primitive(PrimitiveType.Cube, "Body", g.transform, new Vector3(0, 0.5f, 0), material("CarBody", Color.white));
+		body.transform.localScale = new Vector3(1.4f, 0.6f, 2 * length);
+		// A car model's body carries its collider.
+		Object.DestroyImmediate(body.GetComponent<BoxCollider>());
+		body.AddComponent<MeshCollider>();
 		primitive(PrimitiveType.Cube, "Windows", g.transform, new Vector3(0, 1f, -0.2f), material("CarWindow", Color.black)).transform.localScale = new Vector3(1.2f, 0.4f, length);
 		primitive(PrimitiveType.Quad, "License plate", g.transform, new Vector3(0, 0.4f, -length), material("CarPlate", Color.white));
 		primitive(PrimitiveType.Cube, "Back lights", g.transform, new Vector3(0, 0.6f, -length), material("BackLights", Color.red)).transform.localScale = new Vector3(1.3f, 0.1f, 0.05f);
-		prefab(drawnOnly(g));
+		prefab(g);
 		return cr;
-	}
-
-	/// <summary>
-	/// Car parts are drawn only: the car's collider is the one on the simulated car they join.
-	/// </summary>
-	static GameObject drawnOnly(GameObject g)
-	{
-		foreach (Collider c in g.GetComponentsInChildren<Collider>())
-			Object.DestroyImmediate(c);
-		return g;
 	}
 
 	/// <summary>

@@ -138,6 +138,7 @@ namespace UnityEngine
 				}
 				return m_Mesh;
 			}
+			set { m_Mesh = value; }
 		}
 
 		public override Bounds bounds { get { Mesh m = sharedMesh; return m != null ? worldBox(m.bounds.center, m.bounds.size) : base.bounds; } }
