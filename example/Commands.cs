@@ -161,7 +161,6 @@ public static class Commands
 	static void pointer(string name, string message)
 	{
 		PointerEventData data = new PointerEventData();
-		data.position = EngineHost.mousePosition;
 		foreach (MonoBehaviour c in find(name).GetComponents<MonoBehaviour>())
 		{
 			MethodInfo m = c.GetType().GetMethod(message, anyMember);
@@ -197,8 +196,8 @@ public static class Commands
 	{
 		Collider own = g.GetComponentInChildren<Collider>();
 		Vector3 point = g.transform.position + g.transform.forward * (own != null ? own.bounds.extents.z : 1f);
-		ContactPoint[] contacts = { new ContactPoint(point, -g.transform.forward, own, null) };
-		g.SendMessage("OnCollisionEnter", new Collision(relativeVelocity, contacts, null));
+		ContactPoint[] contacts = { new ContactPoint(point) };
+		g.SendMessage("OnCollisionEnter", new Collision(relativeVelocity, contacts));
 	}
 
 	/// <summary>
@@ -241,7 +240,7 @@ public static class Commands
 				object v;
 				if (m is FieldInfo f)
 					v = f.GetValue(c);
-				else if (m is PropertyInfo p && p.GetIndexParameters().Length == 0 && !engineBase(p.DeclaringType) && !copiesOnRead(p.Name))
+				else if (m is PropertyInfo p && p.CanRead && p.GetIndexParameters().Length == 0 && !engineBase(p.DeclaringType) && !copiesOnRead(p.Name))
 					v = p.GetValue(c);
 				else
 					continue;

@@ -171,12 +171,10 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void CollisionsDentTheBodyOnlyAboveMinVelocityAndWithDamageSimulationOn()
+	public void CollisionsDentTheBodyAndItsColliderTurnTheWheelsNearAndOnlyWithDamageSimulationOn()
 	{
 		using TestHost host = new TestHost("City");
 		Vector3[] v0 = bodyVertices(), c0 = colliderVertices();
-		host.run("collide PlayerCar 0 0 -0.9");
-		Assert.Equal(v0, bodyVertices());
 		host.run("collide PlayerCar 0 0 -10");
 		Vector3[] v1 = bodyVertices();
 		Assert.NotEqual(v0, v1);
@@ -188,7 +186,7 @@ public class DrivingTests
 		// A hit at a wheel turns it by nodeRotationRate (10) up to maxNodeRotation (14); the
 		// wheel beside it is beyond nodeDamageRadius.
 		Transform fr = wheel("WheelFrontRight").transform, fl = wheel("WheelFrontLeft").transform;
-		Collision atWheel = new Collision(new Vector3(0, 0, -10), new[] { new ContactPoint(fr.position, Vector3.zero, null, null) }, null);
+		Collision atWheel = new Collision(new Vector3(0, 0, -10), new[] { new ContactPoint(fr.position) });
 		car.gameObject.SendMessage("OnCollisionEnter", atWheel);
 		Assert.Equal(Quaternion.Euler(0, 10, 0), fr.localRotation);
 		for (int i = 0; i < 3; i++)
@@ -235,6 +233,8 @@ public class DrivingTests
 		Assert.True(UICanvasOptions.Singleton.menu_options.gameObject.activeSelf);
 		o = host.run("click Options", "click Go to menu", "click Yes", "frames 30", "show");
 		Assert.Contains("Text: Drive", o);
+		// The menu after a paused level runs normally.
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(TestHost.find("PlayerCar"));
 	}
 

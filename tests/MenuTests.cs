@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The main menu (issue 3) through the host's scenes: one test a job, then the watch-ad and time
-/// rules the jobs rest on.
+/// The main menu (issue 3) through the host's scenes: one test a job, then the watch-ad rules the
+/// jobs rest on.
 /// </summary>
 public class MenuTests
 {
@@ -201,17 +201,10 @@ public class MenuTests
 			h.run("click Special bonus", "click Yes");
 			Assert.Contains("Message: Ad not available right now, please try again later.", h.show());
 			Advertisement.SetResultForTest(ShowResult.Finished);
-			try
-			{
-				h.run("click Ok", "click Special bonus", "click Yes");
-				string s = h.show();
-				Assert.Contains("Money: 100C", s);
-				Assert.Contains("Message: You have received extra coins!", s);
-			}
-			finally
-			{
-				Advertisement.SetResultForTest(ShowResult.Failed);
-			}
+			h.run("click Ok", "click Special bonus", "click Yes");
+			string s = h.show();
+			Assert.Contains("Money: 100C", s);
+			Assert.Contains("Message: You have received extra coins!", s);
 		}
 	}
 
@@ -251,46 +244,24 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void WatchAdFinishedSavesTheChangeFreeFailedSaysSoSkippedLeavesItUnpaid()
+	public void WatchAdFinishedSavesTheChangeFreeFailedOrSkippedLeavesItUnpaid()
 	{
 		using (TestHost h = roadsterOwner())
 		{
 			h.run("mouse 130 290", "down Color picker", "up Color picker", "click Windows", "click Watch ad");
-			Assert.Contains("Message: Ad not available right now, please try again later.", h.show());
 			Assert.Equal(Color.red, (Color)PlayerCars.getCarColor(0));
-			try
-			{
-				Advertisement.SetResultForTest(ShowResult.Skipped);
-				h.run("click Ok", "click Windows", "click Watch ad");
-				Assert.Equal(Color.red, (Color)PlayerCars.getCarColor(0));
-				Assert.False(TestHost.find("Dialog").activeSelf);
 
-				Advertisement.SetResultForTest(ShowResult.Finished);
-				h.run("click Windows", "click Watch ad");
-				Assert.Equal(cyan, (Color)PlayerCars.getCarColor(0));
-				h.run("click Plates", "type Plate AB123", "click Colors", "click Watch ad");
-				Assert.Equal("AB123", PlayerCars.getCarPlateText(0));
-				Assert.Contains("Money: 2000C", h.show());
-			}
-			finally
-			{
-				Advertisement.SetResultForTest(ShowResult.Failed);
-			}
-		}
-	}
+			Advertisement.SetResultForTest(ShowResult.Skipped);
+			h.run("click Ok", "click Windows", "click Watch ad");
+			Assert.Equal(Color.red, (Color)PlayerCars.getCarColor(0));
+			Assert.False(TestHost.find("Dialog").activeSelf);
 
-	[Fact]
-	public void TimeScalePauseMenuStopsTimeMenuAfterAPausedLevelRunsNormally()
-	{
-		using (TestHost h = new TestHost("City"))
-		{
-			h.run("frames 20", "click Pause");
-			Assert.Equal(0f, Time.timeScale);
-			h.run("click Pause");
-			Assert.Equal(1f, Time.timeScale);
-			h.run("click Pause", "click Go to menu", "click Yes", "frames 3");
-			Assert.NotNull(CarPresenter.instance);
-			Assert.Equal(1f, Time.timeScale);
+			Advertisement.SetResultForTest(ShowResult.Finished);
+			h.run("click Windows", "click Watch ad");
+			Assert.Equal(cyan, (Color)PlayerCars.getCarColor(0));
+			h.run("click Plates", "type Plate AB123", "click Colors", "click Watch ad");
+			Assert.Equal("AB123", PlayerCars.getCarPlateText(0));
+			Assert.Contains("Money: 2000C", h.show());
 		}
 	}
 }

@@ -35,7 +35,6 @@ public class TestHost : IDisposable
 	{
 		EngineHost.Reset();
 		EngineHost.SetPersistentDataPath(dataDir);
-		Advertisement.SetResultForTest(ShowResult.Failed);
 		resetGameStatics();
 		Scenes.registerAll();
 		Commands.start(scene);
@@ -94,6 +93,7 @@ public class TestHost : IDisposable
 	{
 		Console.SetOut(console);
 		EngineHost.Reset();
+		Advertisement.SetResultForTest(ShowResult.Failed);
 		Directory.Delete(dataDir, true);
 		string oldSave = dataDir + "DataFile.dat";
 		if (File.Exists(oldSave))

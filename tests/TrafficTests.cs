@@ -112,15 +112,21 @@ public class TrafficTests
 	public void CarsTakeAnotherTurnWhenThePreferredOneIsMissingAndStopAtAPlainEnd()
 	{
 		using TestHost host = new TestHost("City");
+		// Before the corner, which offers only a left turn, and before the west end, which offers none.
+		place(car(1), new Vector3(52, 0, 40), Vector3.forward);
+		place(car(2), new Vector3(-45, 0, 2), Vector3.left);
 		car(1).setPrefferedTurn(TurnType.Straight);
-		car(2).setPrefferedTurn(TurnType.Right);
-		host.run("frames 170");
-		// The corner offers only a left turn; the west end none.
-		car(1).setPrefferedTurn(TurnType.Straight);
-		host.run("wait 12");
+		host.run("wait 2");
 		Assert.Same(road(1), car(1).curRoad);
 		Assert.Same(road(5), car(2).curRoad);
 		Assert.Equal(new Vector3(-50, 0, 2), car(2).transform.position);
+	}
+
+	static void place(TestCarExt c, Vector3 position, Vector3 forward)
+	{
+		c.transform.position = position;
+		c.transform.forward = forward;
+		c.warpToNearestRoad();
 	}
 
 	[Fact]

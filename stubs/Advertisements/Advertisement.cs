@@ -27,6 +27,6 @@ namespace UnityEngine.Advertisements
 				options.resultCallback(result);
 		}
 
-		public static void SetResultForTest(ShowResult r) { result = r; }
+		internal static void SetResultForTest(ShowResult r) { result = r; }
 	}
 }

@@ -33,7 +33,6 @@ namespace UnityEngine
 		{
 			GameObject c = go.transform is RectTransform ? new GameObject(go.name, typeof(RectTransform)) : new GameObject(go.name);
 			c.tag = go.tag;
-			c.layer = go.layer;
 			c.isStatic = go.isStatic;
 			if (!go.activeSelf)
 				c.SetActive(false);

@@ -11,7 +11,4 @@ namespace UnityEngine
 		internal int frame;
 		internal bool done;
 	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 }

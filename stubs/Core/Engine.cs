@@ -167,24 +167,14 @@ namespace UnityEngine
 					co.done = true;
 		}
 
-		/// <summary>phase: what the frame has just run (typeof WaitForFixedUpdate, Coroutine for after Update, WaitForEndOfFrame).</summary>
-		static void resume(Type phase)
+		/// <summary>After Update: what waits for another coroutine once it is done, the rest a frame after it yielded.</summary>
+		static void resume()
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
 				if (co.done)
 					continue;
-				object w = co.wait;
-				bool ready;
-				if (w is WaitForFixedUpdate || w is WaitForEndOfFrame)
-					ready = w.GetType() == phase;
-				else if (phase != typeof(Coroutine))
-					ready = false;
-				else if (w is Coroutine inner)
-					ready = inner.done;
-				else
-					ready = Time.frameCount > co.frame;
-				if (ready)
+				if (co.wait is Coroutine inner ? inner.done : Time.frameCount > co.frame)
 					step(co);
 			}
 			coroutines.RemoveAll(co => co.done);
@@ -221,13 +211,11 @@ namespace UnityEngine
 				Time.deltaTime = Time.fixedDeltaTime;
 				each("FixedUpdate");
 				PhysicsStandIn.FixedStep();
-				resume(typeof(WaitForFixedUpdate));
 				Time.deltaTime = dt;
 			}
 			each("Update");
-			resume(typeof(Coroutine));
+			resume();
 			each("LateUpdate");
-			resume(typeof(WaitForEndOfFrame));
 			while (toDestroy.Count > 0)
 			{
 				Object[] l = toDestroy.ToArray();
@@ -238,7 +226,7 @@ namespace UnityEngine
 			Input.down.Clear();
 		}
 
-		/// <summary>Loads asked for before this frame: Single unloads the scene objects that aren't kept, then the builder runs.</summary>
+		/// <summary>Loads asked for before this frame: Single unloads the scene objects, then the builder runs.</summary>
 		static void runLoads()
 		{
 			KeyValuePair<string, LoadSceneMode>[] l = loads.ToArray();
@@ -247,7 +235,7 @@ namespace UnityEngine
 			{
 				if (load.Value == LoadSceneMode.Single)
 					foreach (GameObject go in objects.ToArray())
-						if (go && go.transform.parent == null && !go.keep && !go.isAsset)
+						if (go && go.transform.parent == null && !go.isAsset)
 							destroyNow(go);
 				building++;
 				try { scenes[load.Key](); }

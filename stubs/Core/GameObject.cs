@@ -10,10 +10,9 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		Transform m_Transform;
 		bool m_Active = true;
-		internal bool assetRoot, keep;
+		internal bool assetRoot;
 
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public bool isStatic { get; set; }
 
 		public GameObject() : this("New Game Object") { }
@@ -64,8 +63,6 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-		public Component GetComponent(Type type) { return components.Find(c => type.IsInstanceOfType(c)); }
 
 		public T GetComponent<T>()
 		{

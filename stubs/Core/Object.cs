@@ -28,13 +28,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Engine.destroyLater(obj); }
 		public static void DestroyImmediate(Object obj) { Engine.destroyNow(obj); }
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? ((Component)target).gameObject;
-			go.keep = true;
-		}
-
-		public static Object Instantiate(Object original) { return Cloner.clone(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.clone(original); }
 
 		/// <summary>Copy of a plain object (Material, Mesh): fresh identity, then OnCloned.</summary>
@@ -51,7 +44,6 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type) { List<Object> l = find(type, true); return l.Count > 0 ? l[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return find(type, false).ToArray(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return find(typeof(T), false).ConvertAll(o => (T)o).ToArray(); }
 
 		// Components of live, active scene objects, in creation order.

@@ -5,7 +5,7 @@ using System.Globalization;
 namespace UnityEngine
 {
 	[Serializable]
-	public struct Quaternion : IEquatable<Quaternion>
+	public struct Quaternion
 	{
 		public float x;
 		public float y;
@@ -30,31 +30,6 @@ namespace UnityEngine
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		}
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				// matrix of Ry*Rx*Rz: m12 = -sin x, m10 = cos x sin z, m11 = cos x cos z
-				float sx = 2f * (w * x - y * z), m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-				float cx = (float)Math.Sqrt(m10 * m10 + m11 * m11);
-				Vector3 e;
-				e.x = (float)Math.Atan2(sx, cx);
-				if (cx > 1E-03f) {
-					e.y = (float)Math.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y));
-					e.z = (float)Math.Atan2(m10, m11);
-				} else {
-					e.y = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-					e.z = 0f;
-				}
-				return new Vector3(positive(e.x * Mathf.Rad2Deg), positive(e.y * Mathf.Rad2Deg), positive(e.z * Mathf.Rad2Deg));
-			}
-		}
-		static float positive(float a)
-		{
-			a = Mathf.Repeat(a, 360f);
-			return a >= 360f ? 0f : a;
-		}
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
@@ -134,9 +109,6 @@ namespace UnityEngine
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
 
-		public bool Equals(Quaternion o) { return x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w); }
-		public override bool Equals(object o) { return o is Quaternion q && Equals(q); }
-		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w); }
 	}
 }

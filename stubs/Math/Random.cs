@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 
-		public static void InitState(int seed) { rng = new System.Random(seed); }
-
 		// Upper bound exclusive; min returned when max equals min.
 		public static int Range(int min, int max)
 		{

@@ -109,13 +109,6 @@ namespace UnityEngine
 		Vector3 axis { get { return direction == 0 ? Vector3.right : direction == 1 ? Vector3.up : Vector3.forward; } }
 
 		public override Bounds bounds { get { return worldBox(center, Vector3.one * (2f * radius) + axis * Mathf.Max(0f, height - 2f * radius)); } }
-
-		internal override bool holds(Vector3 p)
-		{
-			Vector3 d = transform.InverseTransformPoint(p) - center;
-			float half = Mathf.Max(0f, height * 0.5f - radius);
-			return (d - axis * Mathf.Clamp(Vector3.Dot(d, axis), -half, half)).magnitude <= radius;
-		}
 	}
 
 	/// <summary>
@@ -142,14 +135,11 @@ namespace UnityEngine
 		}
 
 		public override Bounds bounds { get { Mesh m = sharedMesh; return m != null ? worldBox(m.bounds.center, m.bounds.size) : base.bounds; } }
-		internal override bool holds(Vector3 p) { Mesh m = sharedMesh; return m != null && boxHolds(p, m.bounds.center, m.bounds.size); }
 	}
 
 	public struct JointSpring
 	{
 		public float spring;
-		public float damper;
-		public float targetPosition;
 	}
 
 	/// <summary>
@@ -162,12 +152,10 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public float suspensionDistance = 0.3f;
 		public float wheelDampingRate = 0.25f;
-		public JointSpring suspensionSpring = new JointSpring { spring = 35000f, damper = 4500f, targetPosition = 0.5f };
+		public JointSpring suspensionSpring = new JointSpring { spring = 35000f };
 		public float motorTorque;
 		public float brakeTorque;
 		public float steerAngle;
-		float speedThreshold;
-		int stepsBelowThreshold, stepsAboveThreshold;
 
 		/// <summary>
 		/// The wheel's forward direction: the object's, turned by steerAngle about its up axis.
@@ -186,12 +174,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void ConfigureVehicleSubsteps(float speedThreshold, int stepsBelowThreshold, int stepsAboveThreshold)
-		{
-			this.speedThreshold = speedThreshold;
-			this.stepsBelowThreshold = stepsBelowThreshold;
-			this.stepsAboveThreshold = stepsAboveThreshold;
-		}
+		public void ConfigureVehicleSubsteps(float speedThreshold, int stepsBelowThreshold, int stepsAboveThreshold) { }
 
 		public void GetWorldPose(out Vector3 pos, out Quaternion quat)
 		{

@@ -5,35 +5,24 @@ namespace UnityEngine
 {
 	public struct ContactPoint
 	{
-		public ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
-		{
-			this.point = point;
-			this.normal = normal;
-			this.thisCollider = thisCollider;
-			this.otherCollider = otherCollider;
-		}
+		public ContactPoint(Vector3 point) { this.point = point; }
 
 		public Vector3 point { get; }
-		public Vector3 normal { get; }
-		public Collider thisCollider { get; }
-		public Collider otherCollider { get; }
 	}
 
 	/// <summary>
-	/// What OnCollisionEnter gets; the host makes it (collider is the other one, may be none).
+	/// What OnCollisionEnter gets; the host makes it.
 	/// </summary>
 	public class Collision
 	{
-		public Collision(Vector3 relativeVelocity, ContactPoint[] contacts, Collider collider)
+		public Collision(Vector3 relativeVelocity, ContactPoint[] contacts)
 		{
 			this.relativeVelocity = relativeVelocity;
 			this.contacts = contacts;
-			this.collider = collider;
 		}
 
 		public Vector3 relativeVelocity { get; }
 		public ContactPoint[] contacts { get; }
-		public Collider collider { get; }
 	}
 
 	/// <summary>

@@ -12,13 +12,12 @@ namespace UnityEngine
 
 		public Shader shader { get { return sh; } set { sh = value; } }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Texture mainTexture { set { SetTexture("_MainTex", value); } }
 
 		public void SetColor(string name, Color value) { props[name] = value; }
 		// Unset colours read white, the default of Unity's shaders' _Color.
 		public Color GetColor(string name) { return props.TryGetValue(name, out object v) && v is Color c ? c : Color.white; }
 		public void SetTexture(string name, Texture value) { props[name] = value; }
-		public Texture GetTexture(string name) { return props.TryGetValue(name, out object v) ? v as Texture : null; }
 
 		protected override void OnCloned() { props = new Dictionary<string, object>(props); }
 	}

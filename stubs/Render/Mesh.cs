@@ -24,11 +24,7 @@ namespace UnityEngine
 				while (subs.Count < value) subs.Add(new int[0]);
 			}
 		}
-		public int[] triangles
-		{
-			get { var all = new List<int>(); foreach (var s in subs) all.AddRange(s); return all.ToArray(); }
-			set { subs = new List<int[]> { (int[])value.Clone() }; }
-		}
+		public int[] triangles { set { subs = new List<int[]> { (int[])value.Clone() }; } }
 		public int[] GetTriangles(int submesh) { return (int[])subs[submesh].Clone(); }
 		public void SetTriangles(int[] tris, int submesh) { subs[submesh] = (int[])tris.Clone(); }
 

@@ -4,8 +4,6 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
-
 	public class Texture : Object
 	{
 		public int width { get; protected set; }
@@ -20,8 +18,7 @@ namespace UnityEngine
 	{
 		Color[] pixels;
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+		public Texture2D(int width, int height)
 		{
 			base.width = width;
 			base.height = height;

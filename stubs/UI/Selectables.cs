@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -11,17 +10,11 @@ namespace UnityEngine.UI
 		public bool interactable = true;
 	}
 
-	public class Button : Selectable, IPointerClickHandler
+	public class Button : Selectable
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-
-		public void OnPointerClick(PointerEventData eventData)
-		{
-			if (enabled && gameObject.activeInHierarchy && interactable)
-				onClick.Invoke();
-		}
 	}
 
 	public class InputField : Selectable
