@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Dents the car's body meshes on hard collisions, with the VehicleConfig on the same object.
+/// Dents the car's body and collider meshes and turns its wheels on hard collisions, with the
+/// VehicleConfig on the same object.
 /// CarBridge.setVisuals fills meshes, colliders and nodes, then calls onMyEnable.
 /// </summary>
 public class VehicleDamage : MonoBehaviour {
