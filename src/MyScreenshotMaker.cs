@@ -59,6 +59,10 @@ public class MyScreenshotMaker : MonoBehaviour {
 	}
 
 	void Update() {
+		if (takeHiResShot) {
+			takeHiResShot = false;
+			StartCoroutine(TakeScreenshoot());
+		}
 	}
 
 	IEnumerator TakeScreenshootSingle () {
@@ -70,8 +74,22 @@ public class MyScreenshotMaker : MonoBehaviour {
 	}
 
 	IEnumerator TakeScreenshoot () {
+		Camera cam = Camera.main;
+		RenderTexture oldTarget = cam.targetTexture;
+		foreach (scrDef d in types) {
+			RenderTexture rt = new RenderTexture(d.w, d.h, 24);
+			cam.targetTexture = rt;
+			cam.Render();
+			RenderTexture.active = rt;
+			Texture2D screenShot = new Texture2D(d.w, d.h);
+			screenShot.ReadPixels(new Rect(0, 0, d.w, d.h), 0, 0);
+			RenderTexture.active = null;
+			System.IO.Directory.CreateDirectory("screenshots");
+			System.IO.File.WriteAllBytes(ScreenShotName(d, d.w, d.h, "hi"), screenShot.EncodeToPNG());
 
-		yield return null;
+			yield return null;
+		}
+		cam.targetTexture = oldTarget;
 	}
 
 }

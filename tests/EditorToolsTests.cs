@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -63,11 +64,7 @@ public class EditorToolsTests
 	[Fact]
 	public void RenderIconWritesThePngWithItsBackgroundClearWhenTransparent()
 	{
-		string old = Directory.GetCurrentDirectory();
-		string dir = Path.Combine(Path.GetTempPath(), "cargame-icon-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Directory.SetCurrentDirectory(dir);
-		try
+		inTempDir(() =>
 		{
 			using (TestHost host = new TestHost("Harbour"))
 			{
@@ -82,6 +79,44 @@ public class EditorToolsTests
 				host.run("inspector IconRenderer RenderIcon", "frames 1");
 				Assert.DoesNotContain(Color.clear, nir.screenShot.GetPixels());
 			}
+		});
+	}
+
+	[Fact]
+	public void ScreenshotsButtonWritesEachStoreSizeAfterTheClickOnly()
+	{
+		inTempDir(() =>
+		{
+			using (TestHost host = new TestHost("Harbour"))
+			{
+				host.run("frames 10");
+				Assert.False(Directory.Exists("screenshots"));
+				host.run("click Screenshots", "frames 10");
+				string[] shots = Directory.GetFiles("screenshots").Select(f =>
+				{
+					byte[] png = File.ReadAllBytes(f);
+					string name = Regex.Replace(Path.GetFileName(f), @"_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.png$", "");
+					return name + " " + BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)) + "x" + BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20));
+				}).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+				Assert.Equal(new[] {
+					"screen_hi_Landscape-12.9 inch_2732x2048 2732x2048",
+					"screen_hi_Landscape-5.5 inch_2208x1242 2208x1242",
+					"screen_hi_Portrait-12.9 inch_2048x2732 2048x2732",
+					"screen_hi_Portrait-5.5 inch_1242x2208 1242x2208",
+				}, shots);
+			}
+		});
+	}
+
+	static void inTempDir(Action body)
+	{
+		string old = Directory.GetCurrentDirectory();
+		string dir = Path.Combine(Path.GetTempPath(), "cargame-shots-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Directory.SetCurrentDirectory(dir);
+		try
+		{
+			body();
 		}
 		finally
 		{

@@ -5,7 +5,8 @@ using static SceneKit;
 /// <summary>
 /// Harbour's editor tools, on placeholder objects they act on, away from the roads at (-200, 0, -200):
 /// a shed whose submeshes take their materials from a shed model lined up with it, a breakable tree,
-/// a root of props to mark static, the icon renderer and the RAM monitor.
+/// a root of props to mark static, the icon renderer, the RAM monitor and the store screenshot maker
+/// with its button.
 /// </summary>
 public static class EditorToolsContent
 {
@@ -45,6 +46,9 @@ public static class EditorToolsContent
 		nir.targetBackgroundColor = new Color(49 / 255f, 77 / 255f, 121 / 255f, 5 / 255f);
 
 		obj("RamMonitor").AddComponent<RamMonitor>();
+
+		MyScreenshotMaker shots = uiObj("ScreenshotMaker", null).AddComponent<MyScreenshotMaker>();
+		button("Screenshots", shots.transform, shots, "TakeHiResShot", "Screenshots");
 	}
 
 	/// <summary>

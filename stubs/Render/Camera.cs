@@ -4,6 +4,10 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0.019607844f);
+		public RenderTexture targetTexture;
+
+		// No renderer exists: rendering draws nothing.
+		public void Render() { }
 
 		// The first enabled camera on an active object tagged "MainCamera".
 		public static Camera main

@@ -12,6 +12,18 @@ namespace UnityEngine
 
 	public class Cubemap : Texture { }
 
+	// A camera's target; it holds its size only.
+	public class RenderTexture : Texture
+	{
+		public static RenderTexture active;
+
+		public RenderTexture(int width, int height, int depth)
+		{
+			base.width = width;
+			base.height = height;
+		}
+	}
+
 	public class Sprite : Object { }
 
 	public class Texture2D : Texture
