@@ -423,6 +423,10 @@ public class CarPresenter : MonoBehaviour {
 			setupCarWindowsTint ( PlayerCars.getCarWindowsColor(curPlayerCar) );
 		} else if (state == MenuState.Vinyls) {
 			setupCarVinylColor ( PlayerCars.getCarVinylColor(curPlayerCar) );
+		} else if (state == MenuState.Plates) {
+			setupCarPlateText ( PlayerCars.getCarPlateText(curPlayerCar) );
+			setupCarPlateColor ( PlayerCars.getCarPlateColor(curPlayerCar) );
+			field_plate.GetComponent<InputField> ().text = carRenderer.platesText;
 		}
     }
 
@@ -1152,10 +1156,10 @@ public class CarPresenter : MonoBehaviour {
 			}
 		}
 		else if (state == MenuState.Plates) {
-			if( buyForMoney( 50 ) ){
+			if( buyForMoney( 15 ) ){
 				PlayerCars.savePlayerCarPlateColor (curPlayerCar, carRenderer.platesMat.color);
 			}else{
-				showDontHaveEnoughMoney( 50 );
+				showDontHaveEnoughMoney( 15 );
 				return false;
 			}
 		}

@@ -102,6 +102,8 @@ public class CarRenderer : MonoBehaviour {
     {
         if(pfbMat!=null)
         {
+            if(vinylMat!=null)
+                UnityEngine.Object.Destroy(vinylMat);
             // A copy is used so that later colour changes never alter the prefab material.
             vinylMat = Instantiate(pfbMat);
         }else if(vinylMat!=null)

@@ -182,7 +182,7 @@ public class CopyMaterialsFrom : MonoBehaviour {
 				CPFMesh m = modelSource.findMeshForTriangle (v0, v1, v2);
 				// The first matching triangle decides the whole submesh's material. If nothing
 				// matches, the existing material stays.
-				if (m != null) {
+				if (m != null && i < mats.Length) {
 					mats [i] = m.mat;
 					break;
 				}

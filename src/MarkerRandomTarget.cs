@@ -38,7 +38,7 @@ public class MarkerRandomTarget : MonoBehaviour {
 
 		// Five random tries first, then a scan from just after the last try so every marker is
 		// checked once.
-		for ( int i = 0; i < 5; ++i ) {
+		for ( int i = 0; i < 5 && randomTargets.Count > 0; ++i ) {
 
 			ri = Random.RandomRange ( 0, randomTargets.Count );
 

@@ -34,7 +34,7 @@ class PlayerCars
 
 	static void Serialize( )
 	{
-		System.IO.FileStream fs = new System.IO.FileStream( Application.persistentDataPath + "DataFile.dat", System.IO.FileMode.Create );
+		System.IO.FileStream fs = new System.IO.FileStream( Application.persistentDataPath + "/DataFile.dat", System.IO.FileMode.Create );
 		
 		// Construct a BinaryFormatter and use it to serialize the data to the stream.
 		System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
@@ -59,7 +59,7 @@ class PlayerCars
 	{
 		try
 		{
-		System.IO.FileStream fs = new System.IO.FileStream( Application.persistentDataPath + "DataFile.dat", System.IO.FileMode.Open );
+		System.IO.FileStream fs = new System.IO.FileStream( Application.persistentDataPath + "/DataFile.dat", System.IO.FileMode.Open );
 			try
 			{
 				System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
@@ -76,7 +76,7 @@ class PlayerCars
 				fs.Close();
 			}
 		}
-		catch( System.Exception )
+		catch( System.IO.FileNotFoundException )
 		{
 			return true;
 		}

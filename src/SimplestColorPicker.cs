@@ -49,11 +49,11 @@ using UnityEngine.UI;
             return;
         }
 
-        int x = (int) (tex.width * u);
+        int x = Mathf.Min((int) (tex.width * u), tex.width - 1);
         int y = (int) (tex.height * v);
         // Textures count rows from the bottom. On a 256-high texture, v = 0.25 gives y = 64 and
         // row 192.
-        int ny = tex.height - y;
+        int ny = Mathf.Min(tex.height - y, tex.height - 1);
         // get pixels from input
         Color color = tex.GetPixel(x, ny);
         // assign to colour variable

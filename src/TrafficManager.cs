@@ -61,12 +61,17 @@ public class TrafficManager : MonoBehaviour
 			TrafficRoad road = prev.findRoadTo_RespectDirections(cur);
 
 			TrafficPathElem eN = new TrafficPathElem();
-			// The last element still runs to the end of b's road, not just to the hit point on it.
 			eN.startEdge = -1;
 			eN.tr = road;
 			eN.endEdge = eN.tr.getEdgesCount();
 			path.elems.Add(eN);
 		}
+		// The last element, b's road, still runs to its end, not just to the hit point on it.
+		TrafficPathElem eB = new TrafficPathElem();
+		eB.startEdge = -1;
+		eB.tr = bHitEdge;
+		eB.endEdge = eB.tr.getEdgesCount();
+		path.elems.Add(eB);
 		path.drawPath(Color.red, 3f);
 		return path;
 	}
@@ -129,13 +134,13 @@ public class TrafficManager : MonoBehaviour
 	public float heuristic_cost_estimate(TrafficNode a, TrafficNode b)
 	{
 		Vector3 r = a.transform.position - b.transform.position;
-		return r.sqrMagnitude;
+		return r.magnitude;
 	}
 
 	public float dist_between(TrafficNode a, TrafficNode b)
 	{
 		Vector3 r = a.transform.position - b.transform.position;
-		return r.sqrMagnitude;
+		return r.magnitude;
 	}
 
 	/// <summary>

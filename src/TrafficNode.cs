@@ -112,6 +112,10 @@ public class TrafficNode : MonoBehaviour {
                 continue;
             }
 
+            if (skip == null) {
+                return r;
+            }
+
             Vector3 skipDir = skip.aDir;
             Vector3 skipDir2 = skip.bDir;
             Vector3 tmpDir;

@@ -98,12 +98,13 @@ public class TrafficObject : MonoBehaviour
 
 	public Vector3 getNodeAPos()
 	{
-		return curRoad.getPointWorld (curEdge);
+		// The edges -1 and getEdgesCount() that warpToRoad sets read the road's end points.
+		return curRoad.getPointWorld (Mathf.Max (curEdge, 0));
 	}
 
 	public Vector3 getNodeBPos()
 	{
-		return curRoad.getPointWorld (curEdge+1);
+		return curRoad.getPointWorld (Mathf.Min (curEdge+1, curRoad.getEdgesCount ()));
 	}
 
 	public  bool tryToTurn(TrafficNode n, TurnType tt)

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -66,6 +67,17 @@ public class MenuTests
 			h.run("click No");
 			Assert.Equal(PlayerCars.getCarWindowsColor(0), shownCar().windowsMat.color);
 			Assert.Contains("Money: 1985C", h.show());
+
+			// The plate colour costs the 15C it is offered for; No puts a changed plate text back.
+			h.run("click Plates", "mouse 130 290", "down Part color picker", "up Part color picker", "click Colors");
+			Assert.Contains("Message: Apply car plates color for 15C?", h.show());
+			h.run("click Yes");
+			Assert.Contains("Money: 1970C", h.show());
+			string plate = PlayerCars.getCarPlateText(0);
+			h.run("type Plate AB123", "click Colors", "click No");
+			Assert.Equal(plate, shownCar().platesText);
+			h.run("click Colors");
+			Assert.False(TestHost.find("Dialog").activeSelf);
 		}
 	}
 
@@ -107,6 +119,11 @@ public class MenuTests
 			h.run("key F7", "key F7", "click Wheels", "click Next", "down Lock", "click Yes", "click Colors",
 				"mouse 130 290", "down Color picker", "up Color picker", "click Back", "click Yes",
 				"click Back", "click Shop", "click Right", "click Buy", "click Yes");
+
+			// A save that can't be opened for now is not taken for a missing one and overwritten.
+			using (new FileStream(Path.Combine(h.dataDir, "DataFile.dat"), FileMode.Open, FileAccess.Read, FileShare.None))
+				h.start("CarPresentation");
+			Assert.Equal(2, PlayerCars.getPlayerCarsCount());
 
 			h.start("CarPresentation");
 			Assert.Contains("Money: 2985C", h.show());

@@ -95,8 +95,5 @@ public class TestHost : IDisposable
 		EngineHost.Reset();
 		Advertisement.SetResultForTest(ShowResult.Failed);
 		Directory.Delete(dataDir, true);
-		string oldSave = dataDir + "DataFile.dat";
-		if (File.Exists(oldSave))
-			File.Delete(oldSave);
 	}
 }

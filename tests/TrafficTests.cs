@@ -72,12 +72,14 @@ public class TrafficTests
 	public void FindPathRoutesAlongTheRoadsDirections()
 	{
 		using TestHost host = new TestHost("City");
-		// From the west lane into the crossing to the lane back from the corner.
+		// From the west lane into the crossing, up to the corner and along the lane back from it.
 		TrafficPath p = TrafficManager.Singleton.findPath(new Vector3(-30, 0, -3), new Vector3(30, 0, 53));
-		Assert.Equal(new[] { road(4), road(0) }, p.elems.ConvertAll(e => e.tr));
-		Assert.Equal(new[] { 0, -1 }, p.elems.ConvertAll(e => e.startEdge));
-		Assert.Equal(new[] { 2, 2 }, p.elems.ConvertAll(e => e.endEdge));
+		Assert.Equal(new[] { road(4), road(0), road(1) }, p.elems.ConvertAll(e => e.tr));
+		Assert.Equal(new[] { 0, -1, -1 }, p.elems.ConvertAll(e => e.startEdge));
+		Assert.Equal(new[] { 2, 2, 2 }, p.elems.ConvertAll(e => e.endEdge));
 		Assert.Equal(new[] { node(2), node(0), node(3) }, TrafficManager.Singleton.search(node(2).pos, node(3).pos));
+		// With no road to skip, the first road to the node.
+		Assert.Same(road(2), node(0).findRoadToAlong(node(1), null));
 	}
 
 	[Fact]
@@ -120,6 +122,16 @@ public class TrafficTests
 		Assert.Same(road(1), car(1).curRoad);
 		Assert.Same(road(5), car(2).curRoad);
 		Assert.Equal(new Vector3(-50, 0, 2), car(2).transform.position);
+
+		// Backing up just after a junction heads for the new road's first point.
+		place(car(1), new Vector3(-4, 0, -2), Vector3.right);
+		car(1).setPrefferedTurn(TurnType.Straight);
+		car(1).moveTrafficObject(3);
+		TrafficRoad turned = car(1).curRoad;
+		float before = Vector3.Distance(car(1).transform.position, turned.a);
+		car(1).moveTrafficObject(-1);
+		Assert.Same(turned, car(1).curRoad);
+		Assert.Equal(before - 1, Vector3.Distance(car(1).transform.position, turned.a), 3);
 	}
 
 	static void place(TestCarExt c, Vector3 position, Vector3 forward)

@@ -8,10 +8,10 @@ namespace UnityEngine
 	{
 		static string path;
 
-		/// <summary>By default a folder under the user's local application data; the host may point it elsewhere.</summary>
+		/// <summary>By default a folder under the user's local application data; the host may point it elsewhere. As in Unity, it exists.</summary>
 		public static string persistentDataPath
 		{
-			get { return path ?? (path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CarGame")); }
+			get { Directory.CreateDirectory(path ?? (path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CarGame"))); return path; }
 			internal set { path = value; }
 		}
 	}

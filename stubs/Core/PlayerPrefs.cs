@@ -53,7 +53,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, object> kv in prefs)
 				lines.Add((kv.Value is int ? "i " : kv.Value is float ? "f " : "s ") + Uri.EscapeDataString(kv.Key) + " "
 					+ Uri.EscapeDataString(Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
-			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllLines(file, lines);
 		}
 	}
