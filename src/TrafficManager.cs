@@ -195,11 +195,11 @@ public class TrafficManager : MonoBehaviour
 			closedSet.Add(current);
 			for(int i = 0 ; i < current.roads.Count ; i++)
 			{
-				TrafficRoad ger = current.roads[i];
+				TrafficRoad road = current.roads[i];
 				// Each road sits in the roads list of both its nodes; only outgoing roads, where
 				// this node is nodeA, are followed.
-				if(ger.nodeA != current) continue; // the association goes both ways. Only process that where it is R->Node
-				TrafficNode neighbor = ger.getOtherNode(current);
+				if(road.nodeA != current) continue; // the association goes both ways. Only process that where it is R->Node
+				TrafficNode neighbor = road.getOtherNode(current);
 				if(closedSet.IndexOf(neighbor) != -1) continue; //Ignore the neighbor which is already evaluated.
 				float tentative_g_score = current.g + dist_between(current, neighbor); // length of this.road(from, neighbor)
 				if(openSet.IndexOf(neighbor) == -1) // Discover a new node
@@ -229,8 +229,7 @@ public class TrafficManager : MonoBehaviour
 		TrafficNode current = node;
 		while(current.cameFrom != null)
 		{
-			TrafficNode oldCurrent = current;
-			current = oldCurrent.cameFrom;
+			current = current.cameFrom;
 			total_path.Insert(0, current);
 		}
 		return total_path;
@@ -273,13 +272,13 @@ public class TrafficManager : MonoBehaviour
 			UnityEngine.Object.DestroyImmediate(tr.gameObject);
 		}
 		TrafficRoad[] arr = GameObject.FindObjectsOfType<TrafficRoad>();
-		TrafficExtraLane[] arr1 = GameObject.FindObjectsOfType<TrafficExtraLane>();
-		for(int i = 0 ; i < arr1.Length ; i++)
+		TrafficExtraLane[] extraLanes = GameObject.FindObjectsOfType<TrafficExtraLane>();
+		for(int i = 0 ; i < extraLanes.Length ; i++)
 		{
-			TrafficExtraLane tgr = arr1[i];
-			tgr.cacheRef();
+			TrafficExtraLane lane = extraLanes[i];
+			lane.cacheRef();
 		}
-		List<TrafficExtraLane> lanesToProcess = new List<TrafficExtraLane>(arr1);
+		List<TrafficExtraLane> lanesToProcess = new List<TrafficExtraLane>(extraLanes);
 		// roadIndex equals the road's position in roads.
 		roads.Clear();
 		for(int i = 0 ; i < arr.Length ; i++)
@@ -497,25 +496,25 @@ public class TrafficManager : MonoBehaviour
 	/// </summary>
 	void registerRoad(TrafficRoad r, Vector3 v, bool bIsA)
 	{
-		TrafficNode rs = findNearestNode(v, maxMergeDistance);
-		if(rs == null)
+		TrafficNode node = findNearestNode(v, maxMergeDistance);
+		if(node == null)
 		{
 			GameObject go = new GameObject("TrafficNode"+nodes.Count);
-			rs = go.AddComponent<TrafficNode>();
-			rs.pos = v;
-			rs.transform.SetParent(transform);
+			node = go.AddComponent<TrafficNode>();
+			node.pos = v;
+			node.transform.SetParent(transform);
 
-			nodes.Add(rs);
+			nodes.Add(node);
 		} else
 		{
-			rs.pos = Vector3.Lerp(rs.pos, v, 0.5f);
+			node.pos = Vector3.Lerp(node.pos, v, 0.5f);
 		}
-		rs.roads.Add(r);
+		node.roads.Add(r);
 
 		if(bIsA)
-			r.nodeA = rs;
+			r.nodeA = node;
 		else
-			r.nodeB = rs;
+			r.nodeB = node;
 	}
 	void centerizePolylines()
 	{

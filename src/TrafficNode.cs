@@ -256,8 +256,8 @@ public class TrafficNode : MonoBehaviour {
     }
 
     internal void setupNodeTriggers() {
-        float s1 = 3;
-        float s2 = 4;
+        float arrowDistFromEnd = 3;
+        float triggerDistFromEnd = 4;
         for (int i = 0; i < roads.Count; i++) {
             TrafficRoad r = roads[i];
             if(r.nodeA == this) {
@@ -266,15 +266,12 @@ public class TrafficNode : MonoBehaviour {
 
             int id = 0;
             float segT = 0;
-            float distFromEnd = r.lenSum - s1;
+            float distFromEnd = r.lenSum - arrowDistFromEnd;
             if(distFromEnd < 0) {
                 distFromEnd = 0;
             }
             Vector3 midPoint = r.getPointForDistExt(distFromEnd, ref id, ref segT);
-            GameObject ob = null;
-            GameObject pfb = TrafficManager.Singleton.pfb_arrow;
-            
-                ob = Instantiate(pfb);
+            GameObject ob = Instantiate(TrafficManager.Singleton.pfb_arrow);
             ob.AddComponent<RemoveInGame>();
             ob.name = "DebugNodeCube";
             Vector3 fDir = r.getEdgeDirectionWorld(id);
@@ -286,7 +283,7 @@ public class TrafficNode : MonoBehaviour {
             ob.transform.SetParent(transform);
 
 
-            float distFromEnd2 = r.lenSum - s2;
+            float distFromEnd2 = r.lenSum - triggerDistFromEnd;
             if (distFromEnd2 < 0) {
                 distFromEnd2 = 0;
             }

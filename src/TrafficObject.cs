@@ -14,22 +14,22 @@ public class TrafficObject : MonoBehaviour
 
 	public void warpToNearestRoad ()
 	{
-		Vector3 playerPos = Vector3.zero;
+		Vector3 edgePoint = Vector3.zero;
 		TrafficRoad curRoad = null;
 		int curEdge = 0;
 		float curDist = float.MaxValue;
 
 		// On failure the vehicle stays where it is with its old road and edge.
-		bool curisValidCupEdgePoint = TrafficManager.Singleton.findEdgePoint (transform.position, ref playerPos, ref curRoad, ref curEdge, ref curDist);
+		bool found = TrafficManager.Singleton.findEdgePoint (transform.position, ref edgePoint, ref curRoad, ref curEdge, ref curDist);
 
-		if (!curisValidCupEdgePoint)
+		if (!found)
 		{ 
 			return;
 		}
 
 		this.curRoad = curRoad;
 		this.curEdge = curEdge;
-		transform.position = playerPos;
+		transform.position = edgePoint;
 		setupDirection ();
 	}
 
@@ -257,22 +257,22 @@ public class TrafficObject : MonoBehaviour
 
 				// Edge i runs from point i to point i+1, so valid edges are 0..getEdgesCount()-1;
 				// stepping outside that range means the vehicle reached a node.
-				int w = curEdge + dirEdge;
+				int nextEdge = curEdge + dirEdge;
 
-				if (w < 0.0f) 
+				if (nextEdge < 0) 
 				{
 					//find the next in nodeA
 					switchLane(curRoad.nodeA);
 					break;
 				} else 
-					if (w >= curRoad.getEdgesCount ()) 
+					if (nextEdge >= curRoad.getEdgesCount ()) 
 					{
 						//find the next in nodeB
 						switchLane(curRoad.nodeB);
 						break;
 					}
 
-				curEdge = w;
+				curEdge = nextEdge;
 				dist -= deltaMag;
 				cntr++;
 			} else 
