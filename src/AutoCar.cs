@@ -217,7 +217,7 @@ public class AutoCar : MonoBehaviour
             avgWheelRPM += wheel.wc.rpm;
         }
 
-        avgWheelRPM = avgWheelRPM / (float)wheels.Count;
+        avgWheelRPM = avgWheelRPM / wheels.Count;
 
         // Adds 0.1 degree per RPM every physics step. This is a visual spin, not a time-based
         // conversion.

@@ -8,13 +8,13 @@ public class MyAxis
 
 	public float cur = 0.0f;
 
-	public void updateAxis(float f)
+	public void updateAxis(float deltaTime)
 	{
 		float v = pos.getFloat() - neg.getFloat();
 	
 		// cur moves at most 3 units per second toward pos minus neg; at deltaTime 0.02 that is
 		// 0.06 per frame.
-		cur = Mathf.MoveTowards(cur, v, f *3);
+		cur = Mathf.MoveTowards(cur, v, deltaTime *3);
 	}
 }
 

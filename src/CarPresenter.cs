@@ -1015,17 +1015,11 @@ public class CarPresenter : MonoBehaviour {
 	}
 
 	public bool ownsCurrentVinyl(){
-		int curVinylId = -1;
-		curVinylId = carRenderer.vinylMod;
-		bool bOwnsCurVinyl = PlayerCars.hasBoughtVinyl(curVinylId);
-		return bOwnsCurVinyl;
+		return PlayerCars.hasBoughtVinyl(carRenderer.vinylMod);
 	}
 
 	public bool ownsCurrentSpoiler(){
-		int curSpoilerId = -1;
-		curSpoilerId = carRenderer.spoilerMod;
-		bool bOwnsCurSpoiler = PlayerCars.hasBoughtSpoiler(curSpoilerId);
-		return bOwnsCurSpoiler;
+		return PlayerCars.hasBoughtSpoiler(carRenderer.spoilerMod);
 	}
 
 	bool bBuyingColor;
@@ -1297,32 +1291,32 @@ public class CarPresenter : MonoBehaviour {
 		updateSelectedPartName ();
 	}
 
-	public void setupCarVinyl(int si){
-		Debug.Log ("setupCarVinyl: " + si);
+	public void setupCarVinyl(int vi){
+		Debug.Log ("setupCarVinyl: " + vi);
 		
 		// Same wrap as spoilers: -1 is "no vinyl" and is always owned.
-		if (si < -1) {
-			si = vinyls.Length - 1;
-		} else if (si >= vinyls.Length) {
-			si = -1;
+		if (vi < -1) {
+			vi = vinyls.Length - 1;
+		} else if (vi >= vinyls.Length) {
+			vi = -1;
 		}
 
-		Material prefSpoiler; bool bOwnsNext ;
-		if (si < 0) {
-			prefSpoiler = null;
+		Material prefVinyl; bool bOwnsNext ;
+		if (vi < 0) {
+			prefVinyl = null;
 			bOwnsNext = true;
 		} else {
-			prefSpoiler = vinyls[si];
-			bOwnsNext = PlayerCars.hasBoughtVinyl (si);
+			prefVinyl = vinyls[vi];
+			bOwnsNext = PlayerCars.hasBoughtVinyl (vi);
 		}
 		
 		if (bOwnsNext) {
 			updateSelectedItemPrice(false);
 
 			if (state == MenuState.Vinyls) {
-				this.colorChooserForSelectableParts.active = si >= 0;
+				this.colorChooserForSelectableParts.active = vi >= 0;
 			}
-			PlayerCars.savePlayerCarVinyl (curPlayerCar, si);
+			PlayerCars.savePlayerCarVinyl (curPlayerCar, vi);
 		} else {
 			// can't change color for non-purchased vinyls
 			if (state == MenuState.Vinyls) {
@@ -1331,8 +1325,8 @@ public class CarPresenter : MonoBehaviour {
 			updateSelectedItemPrice(true);
 		}
 
-		carRenderer.vinylMod = si;
-		carRenderer.setupVinyl (prefSpoiler);
+		carRenderer.vinylMod = vi;
+		carRenderer.setupVinyl (prefVinyl);
 		
 		updateSelectedPartName ();
 	}

@@ -134,7 +134,7 @@ public class CarRenderer : MonoBehaviour {
             
             // Placed 1 unit to the side and 0.25 up, then turned to face the car so the decal
             // projects inward.
-            db.transform.position = transform.position + ((float) side) * transform.right * 1f + Vector3.up * 0.25f;
+            db.transform.position = transform.position + side * transform.right * 1f + Vector3.up * 0.25f;
 
             db.transform.LookAt(transform);
 
@@ -296,9 +296,7 @@ public class CarRenderer : MonoBehaviour {
 
     private Material allocMaterial(Material pfb)
     {
-        var mat = Instantiate(pfb);
-
-        return mat;
+        return Instantiate(pfb);
     }
 
     private void Awake()
@@ -364,19 +362,18 @@ public class CarRenderer : MonoBehaviour {
             v.sharedMaterials = mts;
         }
 
-        // fz is the rear axle and lr the front axle along z, bt is the half track and rm the
-        // height. For example, the front right wheel sits at (0.6, 0.2, 1.05).
-        float fz = -1.25f;
-        float lr = 1.05f;
-        float bt = 0.6f;
-        float rm = 0.2f;
+        // For example, the front right wheel sits at (0.6, 0.2, 1.05).
+        float rearZ = -1.25f;
+        float frontZ = 1.05f;
+        float halfTrack = 0.6f;
+        float height = 0.2f;
 
         
 
-        wheel_front_right = getOrSpawnWheel("wheel_front_right", lr, bt, rm);
-        wheel_front_left = getOrSpawnWheel("wheel_front_left", lr, -bt, rm);
-        wheel_rear_right = getOrSpawnWheel("wheel_rear_right", fz, bt, rm);
-        wheel_rear_left = getOrSpawnWheel("wheel_rear_left", fz, -bt, rm);
+        wheel_front_right = getOrSpawnWheel("wheel_front_right", frontZ, halfTrack, height);
+        wheel_front_left = getOrSpawnWheel("wheel_front_left", frontZ, -halfTrack, height);
+        wheel_rear_right = getOrSpawnWheel("wheel_rear_right", rearZ, halfTrack, height);
+        wheel_rear_left = getOrSpawnWheel("wheel_rear_left", rearZ, -halfTrack, height);
 
 
         // Runs after the plate material copy exists, so the text lands on this car's plates only.
@@ -428,12 +425,12 @@ public class CarRenderer : MonoBehaviour {
     {
         if(tag_spoiler==null)
         {
-            Transform i
+            Transform t
                 = transform.FindChild("tag_spoiler");
 
-            if(i!=null)
+            if(t!=null)
             {
-                tag_spoiler = i.gameObject;
+                tag_spoiler = t.gameObject;
                 return;
             }
 

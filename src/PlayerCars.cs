@@ -218,12 +218,12 @@ class PlayerCars
 
 
 
-	internal static bool hasBoughtVinyl(int si)
+	internal static bool hasBoughtVinyl(int vi)
 	{
-		if( si < 0 )
+		if( vi < 0 )
 			return true;
 
-		return ownedParts.bOwnsVinyl[ si ];
+		return ownedParts.bOwnsVinyl[ vi ];
 	}
 
 	internal static bool hasBoughtWheels( int wi )
