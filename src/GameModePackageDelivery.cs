@@ -32,11 +32,11 @@ public class GameModePackageDelivery : GameModeBase {
 
 		
 		float d = setupNextRandomTargetFar ();
-		float av = 0.05f;
+		float secondsPerMetre = 0.05f;
 		// Time added to what remains: 0.05 s/m while reached is 0 or 1, then 0.03 s/m.
 		if (reached > 1)
-			av = 0.03f;
-		addTimeLeft ((int)(d * av));
+			secondsPerMetre = 0.03f;
+		addTimeLeft ((int)(d * secondsPerMetre));
 
 		// Doubles until 50, then grows by 50: 10, 20, 40, 80, 130, and so on.
 		if (reward < 50)

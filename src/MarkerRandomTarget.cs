@@ -59,13 +59,13 @@ public class MarkerRandomTarget : MonoBehaviour {
 		return null;
 	}
 	
-	private bool isMoreFarFromThanSQUARE ( Vector3 p, float minDist ) {
+	private bool isMoreFarFromThanSQUARE ( Vector3 p, float minDistSq ) {
 		
 		Vector3 delta = p - this.transform.position;
 		
 		float dSqr = delta.sqrMagnitude;
 		
-		if ( dSqr > minDist )
+		if ( dSqr > minDistSq )
 			return true;
 		
 		return false;		

@@ -23,15 +23,15 @@ using UnityEngine.UI;
         return;
 
         // Dividing by lossyScale turns screen pixels into rect units despite canvas scaling.
-        Vector3 m_StartPos = Input.mousePosition - this.transform.position;
-        m_StartPos.x = m_StartPos.x / this.transform.lossyScale.x;
-        m_StartPos.y = m_StartPos.y / this.transform.lossyScale.y;
+        Vector3 localPos = Input.mousePosition - this.transform.position;
+        localPos.x = localPos.x / this.transform.lossyScale.x;
+        localPos.y = localPos.y / this.transform.lossyScale.y;
 
         // get position
         // normalize = 0 - 1
         float u = 0, v = 0;
-        u = m_StartPos.x / this.GetComponent<RectTransform>().rect.width;
-        v = m_StartPos.y / this.GetComponent<RectTransform>().rect.height;
+        u = localPos.x / this.GetComponent<RectTransform>().rect.width;
+        v = localPos.y / this.GetComponent<RectTransform>().rect.height;
 
         // Taken from the pivot downward, so v grows from 0 at the top edge to 1 at the bottom.
         v = -v;

@@ -30,8 +30,7 @@ public class UICanvasInGame : MonoBehaviour
 
     public void refreshMoney()
     {
-        int authDiff = (int)PlayerCars.getMoney();
-        inGameMoney.text = "" + (authDiff);
+        inGameMoney.text = "" + PlayerCars.getMoney();
     }
 
     public void onClickedPause() {

@@ -50,7 +50,6 @@ public class UIOptionsItem : MonoBehaviour
     {
         // PlayerPrefs.GetInt returns 0 for a missing key, so the first option is selected by
         // default.
-        int rem = PlayerPrefs.GetInt(varName);
-        dd.value = rem;
+        dd.value = PlayerPrefs.GetInt(varName);
     }
 }

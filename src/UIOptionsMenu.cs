@@ -19,7 +19,7 @@ public class UIOptionsMenu : MonoBehaviour
 
     private void addItem(string label, OptionsItemType bt, string[] options)
     {
-        UIOptionsItem it = (UIOptionsItem)Instantiate(pfbItem);
+        UIOptionsItem it = Instantiate(pfbItem);
         it.gameObject.transform.SetParent(pfbItem.transform.parent);
         it.gameObject.transform.localScale = Vector3.one;
         it.gameObject.SetActive(true);

@@ -27,7 +27,7 @@ public class UIPauseMenu : MonoBehaviour {
 
     private void addItem(string label, PauseButtonType bt, Sprite sprite)
     {
-        UIPauseMenuItem it = (UIPauseMenuItem)Instantiate(pfbItem);
+        UIPauseMenuItem it = Instantiate(pfbItem);
         // SetParent keeps the world scale by default, so the local scale is reset to one
         // afterwards.
         it.gameObject.transform.SetParent(pfbItem.transform.parent);

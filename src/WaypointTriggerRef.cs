@@ -17,6 +17,6 @@ public class WaypointTriggerRef : MonoBehaviour {
 	internal static TriggerWaypoint instantiateEffect()
 	{
 		if (Singleton == null) return null;
-		return (TriggerWaypoint)Instantiate(Singleton.prefab);
+		return Instantiate(Singleton.prefab);
 	}
 }
