@@ -13,7 +13,7 @@ struct scrDef {
 	public string name;
 	public int w;
 	public int h;
-	public scrOr or; // also supports scrOr.Square
+	public scrOr or;
 }
 
 public class MyScreenshotMaker : MonoBehaviour {

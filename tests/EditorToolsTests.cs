@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 6: the editor tools that Harbour holds, pressed as the inspector does, and the small
+/// The editor tools that Harbour holds, pressed as the inspector does, and the small
 /// library pieces.
 /// </summary>
 public class EditorToolsTests

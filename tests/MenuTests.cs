@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The main menu (issue 3) through the host's scenes: one test a job, then the watch-ad rules the
+/// The main menu through the host's scenes: one test a job, then the watch-ad rules the
 /// jobs rest on.
 /// </summary>
 public class MenuTests
